@@ -1808,59 +1808,6 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		}
 
 		/// <summary>
-		/// Id-keyed set of shared binding lists; removal takes an id, not an instance.
-		/// </summary>
-		public interface ISharedBindingListSet : IEnumerable
-		{
-			/// <summary>
-			/// Number of shared binding lists.
-			/// </summary>
-			int Count
-			{
-				get;
-			}
-
-			/// <summary>
-			/// Returns the shared binding list with the specified id.
-			/// </summary>
-			ISharedBindingList this[string id]
-			{
-				get;
-			}
-
-			/// <summary>
-			/// Determines if the specified shared binding list is contained in the list.
-			/// </summary>
-			/// <param name="bindingList">Shared binding list to be checked.</param>
-			/// <returns>True, if shared binding list is contained in the list, false otherwise.</returns>
-			bool Contains(ISharedBindingList bindingList);
-
-			/// <summary>
-			/// Determines if the shared binding list with the specified id is contained in the list.
-			/// </summary>
-			/// <param name="id">Identifier of shared binding list.</param>
-			/// <returns>True, if shared binding list is contained in the list, false otherwise.</returns>
-			bool Contains(string id);
-
-			/// <summary>
-			/// Adds the specified shared binding list to the list.
-			/// </summary>
-			/// <param name="bindingList">ISharedBindingList to be added.</param>
-			void Add(ISharedBindingList bindingList);
-
-			/// <summary>
-			/// Removes the shared binding list with the specified id from the list.
-			/// </summary>
-			/// <param name="id">Identifier of the shared binding list to be removed.</param>
-			void Remove(string id);
-
-			/// <summary>
-			/// Empties the list.
-			/// </summary>
-			void Clear();
-		}
-
-		/// <summary>
 		/// Stencil descriptor
 		/// </summary>
 		public interface IStencil

@@ -13,7 +13,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 	/// Class that provides identifiers for menu switches.
 	/// See /calbelia/Resources.Calbelia.Apps.MediaRemote.Atlanta/Configuration/MenuSwitches.xml
 	/// </summary>
-	public class MenuSwitch
+	public partial class MenuSwitch
 	{
 		/// <summary>
 		/// Holds the identifier of menu the switch is in.

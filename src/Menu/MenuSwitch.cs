@@ -1,7 +1,8 @@
 /*
- * Models one on/off switch of a menu, keyed by a dotted name whose first part names the owning
- * menu. It holds the memory objects that supply the enabled and disabled text, plus a separate
- * status string. The enabled flag starts false and changes only through Toggle.
+ * Models one on/off switch of a menu; its key, parent menu id and active branch come from the
+ * other part of this class (MenuSwitch.2.cs). It holds the memory objects that supply the enabled
+ * and disabled text, plus a separate status string. The enabled flag starts false and changes only
+ * through Toggle.
  */
 using Calbelia.StreamPoint.Vmm;
 
@@ -11,19 +12,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 	/// Represents a characteristic of a menu item that determines how the graphic and the text
 	/// of a menu item are rendered.
 	/// </summary>
-	internal class MenuSwitch : IMenuSwitch
+	public partial class MenuSwitch : IMenuSwitch
 	{
 		#region Fields
-
-		/// <summary>
-		/// Holds <see cref="Key"/>.
-		/// </summary>
-		private string m_key = null;
-
-		/// <summary>
-		/// Holds <see cref="Current"/>.
-		/// </summary>
-		private string m_current = null;
 
 		/// <summary>
 		/// Holds <see cref="Enabled"/> as a string eg."disabled" or "enabled".
@@ -46,47 +37,14 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		private bool m_enabled = false;
 		#endregion
 
-		/// <summary>
-		/// Constructor.
-		/// </summary>
-		/// <param name="key"><see cref="Key"/></param>
-		/// <param name="currentValue"><see cref="Current"/></param>
-		public MenuSwitch(string key, string currentValue)
-		{
-			m_key = key;
-			m_current = currentValue;
-		}
-
 		#region Properties
-
-		/// <summary>
-		/// <see cref="IMenuSwitch.Key"/>
-		/// </summary>
-		public string Key
-		{
-			get { return m_key; }
-		}
-
-		/// <summary>
-		/// <see cref="IMenuSwitch.ParentMenuId"/>.
-		/// </summary>
-		public string ParentMenuId
-		{
-			get
-			{
-				// The key must contain a dot. The part before the first dot is the menu id, so
-				// "Settings.Shuffle" gives "Settings"; a key without a dot makes Substring(0, -1)
-				// throw.
-				return Key.Substring(0, Key.IndexOf('.'));
-			}
-		}
 
 		/// <summary>
 		/// <see cref="IMenuSwitch.Current"/>
 		/// </summary>
 		public string Current
 		{
-			get { return m_current; }
+			get { return m_activeBranch; }
 		}
 
 		/// <summary>

@@ -1,5 +1,5 @@
 /*
- * Keeps menu switches in a hash table keyed by their dotted key, enumerates the switch objects
+ * Keeps menu switches in a hash table keyed by their key (menu id / group id), enumerates the switch objects
  * themselves, and can extract the switches that belong to one menu.
  */
 using System.Collections;
@@ -74,10 +74,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		{
 			IMenuSwitchList switches = new MenuSwitchList();
 
-			// Selects switches whose key prefix before the first dot equals menuId, so
-			// "Settings.Shuffle" lands in the list for "Settings". The new list holds the same
-			// switch objects, so toggling one through it changes it here too. Every key must
-			// contain a dot.
+			// Selects switches whose parent menu id equals menuId, so "Home/Radio" lands in the
+			// list for "Home". The new list holds the same switch objects, so toggling one
+			// through it changes it here too.
 			foreach (MenuSwitch menuSwitch in this)
 			{
 				if (menuSwitch.ParentMenuId == menuId)
