@@ -1,5 +1,5 @@
 /*
- * Keeps the user's device timeouts and My Music menu choices in a current-user profile, stored as
+ * Keeps the user's device timeouts, contrast and shuffle mode and My Music menu choices in a current-user profile, stored as
  * enum member names under the "Device" section and the "Menu\MyMusic" section. Each getter asks
  * the profile for the text, passing the default's name as the fallback, and parses it back into
  * the enum; any exception during the read or the parse yields the default instead. Each setter
@@ -33,6 +33,10 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                     public const string LcdDisplayLightTimeout = "LcdDisplayLightTimeout";
                     
                     public const string SleepTimeout = "SleepTimeout";
+
+                    public const string Contrast = "Contrast";
+
+                    public const string ShuffleMaximizeArtistVariety = "ShuffleMaximizeArtistVariety";
                 }
 
                 public class Default
@@ -42,6 +46,8 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                     public const LcdDisplayLightDuration LcdDisplayLightTimeout = LcdDisplayLightDuration.FiveMinutes;
                     
                     public const SleepTimeout SleepTimeout = SleepTimeout.ThirtyMinutes;
+
+                    public const Contrast Contrast = Contrast.Medium;
                 }
             }
 
@@ -254,6 +260,67 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                     {
                         m_settings.SetValue(Constants.DeviceSettings.Section, Constants.DeviceSettings.Entry.SleepTimeout, value.ToString());
                         RaisePreferencesChanged(m_settings, new UserPreferencesEventArgs(value));
+                    }
+                }
+            }
+		}
+
+		/// <summary>
+		/// Contrast of the display; same read, fallback and write pattern as KeypadBacklight.
+		/// </summary>
+		public static Contrast Contrast
+		{
+			get
+            {
+                try
+                {
+                    string selected = m_settings.GetValue(Constants.DeviceSettings.Section, Constants.DeviceSettings.Entry.Contrast, Constants.DeviceSettings.Default.Contrast.ToString());
+				    return (Contrast)Enum.Parse( typeof(Contrast), selected);
+                }
+                catch
+                {
+                    return Constants.DeviceSettings.Default.Contrast;
+                }
+            }
+
+			set
+            {
+                if ( Contrast != value )
+                {
+                    lock ( m_settings )
+                    {
+                        m_settings.SetValue(Constants.DeviceSettings.Section, Constants.DeviceSettings.Entry.Contrast, value.ToString());
+                        RaisePreferencesChanged(m_settings, new UserPreferencesEventArgs(value));
+                    }
+                }
+            }
+		}
+
+		/// <summary>
+		/// Shuffle mode: true when shuffling maximizes artist variety. Stored as True/False, false
+		/// when missing or unreadable. Not an enum, so no Changed event is raised.
+		/// </summary>
+		public static bool ShuffleMaximizeArtistVariety
+		{
+			get
+            {
+                try
+                {
+                    return bool.Parse(m_settings.GetValue(Constants.DeviceSettings.Section, Constants.DeviceSettings.Entry.ShuffleMaximizeArtistVariety, bool.FalseString));
+                }
+                catch
+                {
+                    return false;
+                }
+            }
+
+			set
+            {
+                if ( ShuffleMaximizeArtistVariety != value )
+                {
+                    lock ( m_settings )
+                    {
+                        m_settings.SetValue(Constants.DeviceSettings.Section, Constants.DeviceSettings.Entry.ShuffleMaximizeArtistVariety, value.ToString());
                     }
                 }
             }

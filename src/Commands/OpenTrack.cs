@@ -1,5 +1,5 @@
 /*
- * Opens a track in one of two ways chosen by the user preference. With Simultaneously it sends
+ * Opens a track in one of two ways chosen by the user preference. With Beep it sends
  * event 0x41 only. Otherwise it sends event 0x51 and then runs the inherited DJ list
  * replace-and-play. Without a device handle it logs a warning and does nothing.
  */
@@ -52,7 +52,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 				return;
 			}
 
-			if (UserPreferences.OpenTrackAction == OpenTrackBehaviour.Simultaneously)
+			if (UserPreferences.OpenTrackAction == OpenTrackAction.Beep)
 			{
 				// keep old behaviour
 				MediaRemote.AtlantaMediaRemote.BeginSendEvent(
