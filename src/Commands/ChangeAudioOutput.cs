@@ -53,8 +53,8 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 			{
 				// Only a playing or paused player is restarted; any other status leaves everything
 				// unchanged.
-				if (m_mediaPlayer.Status != StreamingStatus.Play && 
-					m_mediaPlayer.Status != StreamingStatus.Pause)
+				if (m_mediaPlayer.Status != StreamingStatus.Playing && 
+					m_mediaPlayer.Status != StreamingStatus.Paused)
 				{
 					return;
 				}
@@ -77,7 +77,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 					MediaPlayerCommand.m_playingARadio = false;
 
 					currentTrackPosition = -1;
-					currentColumn = StreamingStatus.Stop;
+					currentColumn = StreamingStatus.Ready;
 
 					// Position and status are captured before Stop and Play so they can be
 					// restored afterwards.
@@ -93,28 +93,28 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 					// resumes at 7, and position 3 resumes at 0.
 					m_mediaPlayer.CurrentPlayerPosition = Math.Max(0, currentTrackPosition - 5);
 
-					if (currentColumn == StreamingStatus.Pause)
+					if (currentColumn == StreamingStatus.Paused)
 					{
 						m_mediaPlayer.Pause();
 
 						// After Pause, the status the player actually reports, and whether a track
 						// or a radio is current, decide which notification runs.
-						if (m_mediaPlayer.Status == StreamingStatus.Pause &&
+						if (m_mediaPlayer.Status == StreamingStatus.Paused &&
 							m_mediaPlayer.CurrentTrack != null)
 						{
 							this.TrackPlaying();
 						}
-						else if (m_mediaPlayer.Status == StreamingStatus.Pause &&
+						else if (m_mediaPlayer.Status == StreamingStatus.Paused &&
 							m_mediaPlayer.CurrentRadio != null)
 						{
 							this.RadioPlaying();
 						}
-						else if (m_mediaPlayer.Status == StreamingStatus.Play &&
+						else if (m_mediaPlayer.Status == StreamingStatus.Playing &&
 							m_mediaPlayer.CurrentTrack != null)
 						{
 							this.TrackPaused();
 						}
-						else if (m_mediaPlayer.Status == StreamingStatus.Play &&
+						else if (m_mediaPlayer.Status == StreamingStatus.Playing &&
 							m_mediaPlayer.CurrentRadio != null)
 						{
 							this.RadioPaused();

@@ -25,11 +25,11 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 
 			// Parameter 0 must exist and must be a Radio; the cast below relies on that check.
 			Require.IsTrue( m_parameters.Length > 0 );
-			Require.IsTrue( m_parameters[0] is Radio );
+			Require.IsTrue( m_parameters[0] is Media.Radio );
 
 			TrackStopped();
 			
-			Radio radio = m_parameters[0] as Radio;
+			Media.Radio radio = m_parameters[0] as Media.Radio;
 
 			PlayInternetRadio( radio );
 

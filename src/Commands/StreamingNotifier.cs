@@ -261,7 +261,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 		/// Log
 		/// </summary>
 		[NonSerialized]
-		static Log.Log Log = new Log.Log();
+		static Calbelia.Diagnostics.Log.Log Log = new Calbelia.Diagnostics.Log.Log();
 		#endregion
 	}
 }

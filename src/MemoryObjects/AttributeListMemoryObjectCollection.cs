@@ -8,6 +8,7 @@
 using System;
 using System.Collections;
 using System.Reflection;
+using Pointer = Calbelia.StreamPoint.Vmm.Pointer;
 
 using Calbelia.Collections.Generic;
 using Calbelia.StreamPoint.Vmm;

@@ -12,6 +12,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 	using System.Collections;
 	using System.Diagnostics;
 	using System.ComponentModel;
+	using IBindingList = Calbelia.StreamPoint.MediaRemote.Atlanta.IBindingList;
 	using Calbelia.StreamPoint.MediaPlayer.Core;
 	using Calbelia.StreamPoint.Vmm;
 	using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;

@@ -147,3 +147,16 @@ namespace Calbelia.Profile
 		public bool GetValue(string entry, bool defaultValue) { return m_profile.GetValue(m_section, entry, defaultValue); }
 	}
 }
+
+namespace Calbelia.Profile
+{
+	/// <summary>The product's settings that apply to the calling thread.</summary>
+	public static class ProductSettings
+	{
+		/// <summary>Gives the calling thread the user's interface language (the system's, here).</summary>
+		public static void SetCurrentUICulture()
+		{
+			System.Threading.Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.InstalledUICulture;
+		}
+	}
+}

@@ -1,4 +1,4 @@
-// Stand-in for the maker's Calbelia.Threading library: a queue that runs jobs one at a time, in order, on its own thread.
+// Stand-in for the maker's Calbelia.Threading library: a queue that runs jobs one at a time, in order, on its own thread. Also Calbelia.Delegates, Calbelia.FatalException and Calbelia.Net.Sockets.SocketServices.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -165,6 +165,44 @@ namespace Calbelia.Threading
 				}
 				job.Finish();
 			}
+		}
+	}
+}
+
+namespace Calbelia
+{
+	/// <summary>Runs a handler on a thread-pool thread.</summary>
+	public static class Delegates
+	{
+		public delegate void ObjectHandler(object state);
+
+		public static void AsyncInvoke(ObjectHandler handler, object state)
+		{
+			System.Threading.ThreadPool.QueueUserWorkItem(delegate(object s) { handler(s); }, state);
+		}
+	}
+
+	/// <summary>Lets the exceptions that no code can recover from go on.</summary>
+	public static class FatalException
+	{
+		public static void Rethrow(Exception exception)
+		{
+			if (exception is OutOfMemoryException || exception is StackOverflowException || exception is System.Threading.ThreadAbortException)
+			{
+				throw exception;
+			}
+		}
+	}
+}
+
+namespace Calbelia.Net.Sockets
+{
+	/// <summary>Handles a socket error: it is logged, the caller has already undone its work.</summary>
+	public static class SocketServices
+	{
+		public static void Process(System.Net.Sockets.SocketException exception)
+		{
+			Console.Error.WriteLine("Socket error: " + exception.Message);
 		}
 	}
 }

@@ -11,17 +11,16 @@ namespace Calbelia.Xml
 
 		public XmlNodeHandle(XmlNode node) { m_node = node; }
 
-		/// <summary>The node's text (an attribute's value, an element's inner text), or null when there is no node.</summary>
+		/// <summary>The node's text (an attribute's value, an element's inner text), or an empty string when there is no node.</summary>
 		public string GetString()
 		{
-			return m_node == null ? null : m_node is XmlAttribute ? m_node.Value : m_node.InnerText;
+			return m_node == null ? string.Empty : m_node is XmlAttribute ? m_node.Value : m_node.InnerText;
 		}
 
 		/// <summary>The node's text as an integer, or the default when there is no node.</summary>
 		public int GetInteger(int defaultValue)
 		{
-			string text = GetString();
-			return text == null ? defaultValue : int.Parse(text.Trim(), CultureInfo.InvariantCulture);
+			return m_node == null ? defaultValue : int.Parse(GetString().Trim(), CultureInfo.InvariantCulture);
 		}
 	}
 }
