@@ -14,6 +14,7 @@ using Calbelia.StreamPoint.MediaRemote.Atlanta.Commands;
 using Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders;
 using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;
 using Calbelia.StreamPoint.Vmm;
+using Calbelia.Xml;
 
 namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 {
@@ -43,7 +44,28 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		private IPhysicalMemory m_physicalMemory;
 		private IVirtualMemoryManagement m_virtualMemory;
 		private AtlantaMediaRemoteVolume m_volume;
+
+		private StreamingNotifier m_streamingNotifier;
+		private MediaRemoteCommandManager m_commandManager;
+		private ActionHandler m_actionHandler;
+		private PromptManager m_promptManager;
+		private NavigationManager m_navigationManager;
+		private DJListDataProvider m_djListDataProvider;
 		#endregion
+
+		/// <summary>Bytes in a page: a virtual address is its page's base address and one offset byte.</summary>
+		public const int PageSize = 256;
+		/// <summary>Pages the remote holds.</summary>
+		public const int PhysicalPageCount = 64;
+		/// <summary>Pages of the memory image: 16-bit base addresses.</summary>
+		public const int VirtualPageCount = 65536;
+		/// <summary>Priority of what stays in memory for the whole session (the index table).</summary>
+		private const int PermanentPriority = 0;
+
+		/// <summary>Token of the event that tells the remote to open the menu at a 24-bit address.</summary>
+		public const byte OpenMenuEventToken = 0x01;
+		/// <summary>Token of the event that tells the remote to show or hide the waiting screen.</summary>
+		public const byte WaitingScreenEventToken = 0x02;
 
 		public AtlantaMediaRemoteDevice(IStreamPoint streamPoint, IAtlantaMediaRemote device, MusicRepository musicRepository,
 			IMediaPlayer mediaPlayer, ISoundController soundController)
@@ -55,12 +77,82 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			m_soundController = soundController;
 		}
 
+		/// <summary>
+		/// Builds the memory image from Device.xml with the index table at virtual address 0, and
+		/// joins the paging, the commands, the action handler, the prompts and the volume to the
+		/// remote.
+		/// </summary>
 		public void Start()
 		{
+			lock (m_syncRoot)
+			{
+				m_configuration = new MediaRemoteConfiguration();
+				m_physicalMemory = new PhysicalMemory(PhysicalPageCount, PageSize, m_device);
+				m_virtualMemory = new VirtualMemoryManager(m_physicalMemory, VirtualPageCount, PageSize, this);
+				m_memoryBuilders = new MemoryBuilderSet(this, this);
+				m_menuBuildInfoCollection = new MenuBuildInfoCollection();
+				m_menuSwitches = new MenuSwitchList();
+				m_djListDataProvider = new DJListDataProvider(m_mediaPlayer);
+
+				IndexTable indexTable = new IndexTable();
+				m_mainIndexTable = indexTable;
+				indexTable.MemoryObject.Reserve(m_virtualMemory, PermanentPriority);
+
+				m_dictionaries = m_memoryBuilders["Dictionaries"].Build(m_configuration.Dictionaries) as Hashtable;
+				m_stencils = m_memoryBuilders["StencilList"].Build(m_configuration.Stencils) as IStencilList;
+				m_characterMaps = m_memoryBuilders["CharacterMaps"].Build(m_configuration.CharacterMaps) as ICharacterMapList;
+				m_sharedBindingLists = m_memoryBuilders["BindingLists"].Build(m_configuration.BindingLists) as ISharedBindingListSet;
+				indexTable.RootMenu = m_memoryBuilders[new XmlNodeHandle(m_configuration.RootMenu.Attributes[Constants.Xml.Attributes.Builder]).GetString()]
+					.Build(m_configuration.RootMenu) as IRootMenu;
+				indexTable.PermanentBindings = indexTable.RootMenu.Bindings;
+
+				EventReceiver.Get(m_device).AddEvent((int)IAtlantaMediaRemoteEvents.PageFault, new EventHandler(OnPageFault));
+
+				m_streamingNotifier = new StreamingNotifier(m_mediaPlayer);
+				m_commandManager = new MediaRemoteCommandManager();
+				CommandSet.AddAll(m_commandManager, this, m_musicRepository, m_mediaPlayer, m_streamingNotifier);
+				m_actionHandler = new ActionHandler(this, m_device, m_virtualMemory, m_commandManager);
+				m_promptManager = new PromptManager(m_streamPoint, this);
+				m_actionHandler.SetPromptManager(m_promptManager);
+				m_navigationManager = new NavigationManager();
+				m_volume = new AtlantaMediaRemoteVolume(this);
+				m_volume.Enabled = true;
+
+				m_device.BeginSetContrast((byte)UserPreferences.Contrast);
+				m_device.BeginSetKeypadBacklight((byte)UserPreferences.KeypadBacklight);
+				m_device.BeginSetLcdDisplayLight((byte)UserPreferences.LcdDisplayLightDuration);
+			}
 		}
 
+		/// <summary>Undoes Start: the commands stop, waiting prompts are cancelled and the remote's pages are dropped.</summary>
 		public void ShutDown()
 		{
+			lock (m_syncRoot)
+			{
+				if (m_commandManager == null)
+				{
+					return;
+				}
+
+				m_commandManager.ShutDown();
+				m_promptManager.ShutDown();
+				m_actionHandler.Dispose();
+				m_volume.Dispose();
+				EventReceiver.Close(this);
+				m_mainIndexTable.MemoryObject.Free();
+				m_device.BeginInvalidateAllPhysicalPages();
+				m_commandManager = null;
+			}
+		}
+
+		/// <summary>The remote asks for a page that it does not hold: the memory manager loads it.</summary>
+		private void OnPageFault(object sender, EventArgs args)
+		{
+			byte[] data = (byte[])(args as EventReceivedArgs).Packet;
+			lock (m_syncRoot)
+			{
+				m_virtualMemory.ProcessPageFault((data[0] << 8) + data[1]);
+			}
 		}
 
 		public void Dispose()
@@ -71,7 +163,32 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		#region IMediaRemoteDevice
 		public IDataProvider GetDataProvider(string qualifiedName)
 		{
-			return null;
+			// The DJ list is the player's; the library's lists are the host's.
+			return qualifiedName == m_djListDataProvider.QualifiedName ? m_djListDataProvider : m_streamPoint.GetDataProvider(qualifiedName);
+		}
+
+		/// <summary>The tracks of the player's DJ list, for the DJ list menu.</summary>
+		private sealed class DJListDataProvider : IDataProvider
+		{
+			private IMediaPlayer m_mediaPlayer;
+
+			public DJListDataProvider(IMediaPlayer mediaPlayer)
+			{
+				m_mediaPlayer = mediaPlayer;
+			}
+
+			public string QualifiedName
+			{
+				get { return "DJList"; }
+			}
+
+			public System.Collections.Generic.IList<MediaItem> GetMediaItems(MediaItem parent, Query query)
+			{
+				lock (m_mediaPlayer.SyncRoot)
+				{
+					return new System.Collections.Generic.List<MediaItem>(m_mediaPlayer.Tracks);
+				}
+			}
 		}
 
 		public IAtlantaMediaRemote AtlantaMediaRemote

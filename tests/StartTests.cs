@@ -1,0 +1,22 @@
+using Calbelia.StreamPoint.MediaRemote.Atlanta;
+using Xunit;
+
+namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void StartBuildsTheImageWithTheIndexTableAtAddressZero()
+		{
+			using (Remote remote = new Remote())
+			{
+				Assert.Equal(0, remote.Plugin.MainIndexTable.MemoryObject.VirtualAddress);
+				Assert.Equal("Home", remote.Plugin.MainIndexTable.RootMenu.Id);
+				foreach (string dictionary in new[] { "RoutedCommands", "DirectCommands", "Attributes", "HardwareEvents", "Actions" })
+				{
+					Assert.True(remote.Plugin.Dictionaries.ContainsKey(dictionary), dictionary);
+				}
+			}
+		}
+	}
+}
