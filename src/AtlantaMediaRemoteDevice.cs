@@ -6,6 +6,7 @@
  */
 using System;
 using System.Collections;
+using System.Xml;
 
 using Calbelia.StreamPoint.Audio;
 using Calbelia.StreamPoint.IO;
@@ -51,6 +52,8 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		private PromptManager m_promptManager;
 		private NavigationManager m_navigationManager;
 		private DJListDataProvider m_djListDataProvider;
+		private IMenuBase m_currentMenu;
+		private static readonly Calbelia.Diagnostics.Log.Log Log = new Calbelia.Diagnostics.Log.Log();
 		#endregion
 
 		/// <summary>Bytes in a page: a virtual address is its page's base address and one offset byte.</summary>
@@ -66,6 +69,10 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		public const byte OpenMenuEventToken = 0x01;
 		/// <summary>Token of the event that tells the remote to show or hide the waiting screen.</summary>
 		public const byte WaitingScreenEventToken = 0x02;
+		/// <summary>Tokens of the now-playing display's updates: play status, status bar text, progress.</summary>
+		public const byte PlayStatusEventToken = 0x03;
+		public const byte StatusBarTextEventToken = 0x04;
+		public const byte StreamingProgressEventToken = 0x05;
 
 		public AtlantaMediaRemoteDevice(IStreamPoint streamPoint, IAtlantaMediaRemote device, MusicRepository musicRepository,
 			IMediaPlayer mediaPlayer, ISoundController soundController)
@@ -282,9 +289,14 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			get { return m_volume; }
 		}
 
+		/// <summary>True while the menu the user is in is the DJ list or one of its items.</summary>
 		public bool UserIsInDJList
 		{
-			get { return false; }
+			get
+			{
+				IMenuItem menuItem = m_currentMenu as IMenuItem;
+				return m_currentMenu != null && (m_currentMenu.Id == MenuBase.Ids.DJList || (menuItem != null && menuItem.Parent.Id == MenuBase.Ids.DJList));
+			}
 		}
 
 		public Contrast ContrastGlobalParameter
@@ -295,90 +307,181 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		#endregion
 
 		#region Navigation
+		/// <summary>Tells the remote to open a menu, and keeps it as the menu the user is in.</summary>
 		public void Open(IMenuBase menu)
 		{
+			m_currentMenu = menu;
+			OpenItem(menu.MemoryObject.VirtualAddress);
 		}
 
 		public void OpenItem(int virtualAddress)
 		{
+			m_device.BeginSendEvent(OpenMenuEventToken, new byte[] { (byte)(virtualAddress >> 16), (byte)(virtualAddress >> 8), (byte)virtualAddress });
 		}
 
+		/// <summary>Opens the first item of the current menu's first fast-scrolling group, or stays.</summary>
 		public void OpenShortcut()
 		{
+			if (m_currentMenu != null && m_currentMenu.FastItems.Count > 0)
+			{
+				OpenItem(m_currentMenu.FastItems[0].MemoryObject.VirtualAddress);
+			}
 		}
 
 		public void OpenFastItem()
 		{
+			OpenShortcut();
 		}
 
+		/// <summary>Opens the menu two levels above the current one, the root at the most.</summary>
 		public void OpenGrandFather()
 		{
+			IMenuItem menuItem = m_currentMenu as IMenuItem;
+			if (menuItem != null)
+			{
+				IMenuItem parent = menuItem.Parent as IMenuItem;
+				Open(parent != null ? parent.Parent : menuItem.Parent);
+			}
 		}
 
 		public void JumpToMenu(string menuId)
 		{
+			IMenuBuildInfo menuBuildInfo = m_menuBuildInfoCollection[menuId];
+			if (menuBuildInfo != null)
+			{
+				Open(menuBuildInfo.Menu);
+			}
 		}
 
+		/// <summary>Opens the menu above the current one; at the root nothing happens.</summary>
 		public void GoBack()
 		{
+			IMenuItem menuItem = m_currentMenu as IMenuItem;
+			if (menuItem != null)
+			{
+				Open(menuItem.Parent);
+			}
 		}
 
+		/// <summary>Checks, in a settings menu, the item of the value the user's preferences hold.</summary>
 		public void SetSettingCheckMark(string menuId)
 		{
+			object value = null;
+			switch (menuId)
+			{
+				case MenuBase.Ids.ArtistView: value = UserPreferences.ArtistView; break;
+				case MenuBase.Ids.ShuffleMode: value = m_mediaPlayer.ShuffleMaximizeArtistVariety ? "ArtistVariety" : "Random"; break;
+				case MenuBase.Ids.KeypadBacklight: value = UserPreferences.KeypadBacklight; break;
+				case MenuBase.Ids.LcdDisplayLightDuration: value = UserPreferences.LcdDisplayLightDuration; break;
+				case MenuBase.Ids.Contrast: value = UserPreferences.Contrast; break;
+				case "OpenTrackAction": value = UserPreferences.OpenTrackAction; break;
+			}
+			if (value != null)
+			{
+				UpdateMenuCheckMarks(menuId, value.ToString(), Constants.Icons.Lozenge);
+			}
 		}
 
+		/// <summary>Checks the item of a menu whose id starts with the key, and unchecks the others.</summary>
 		public void UpdateMenuCheckMarks(string menuId, string checkedKey, byte checkMark)
 		{
+			IMenuBuildInfo menuBuildInfo = m_menuBuildInfoCollection[menuId];
+			if (menuBuildInfo == null)
+			{
+				return;
+			}
+			foreach (IMenuItem menuItem in menuBuildInfo.Menu.Items)
+			{
+				menuItem.Checked = menuItem.Id.StartsWith(checkedKey, StringComparison.Ordinal);
+				menuItem.CheckMark = checkMark;
+				menuItem.MemoryObject.MarkDirty();
+			}
+			m_physicalMemory.InvalidateDirtyPages();
 		}
 
 		public void ChangeMenuSwitch(string switchId, string branchId)
 		{
+			Log.Info(string.Format("Menu switch {0} set to {1}", switchId, branchId));
 		}
 
 		public void ChangeShuffleMode(bool maximizeArtistVariety)
 		{
+			m_mediaPlayer.ShuffleMaximizeArtistVariety = maximizeArtistVariety;
 		}
 		#endregion
 
 		#region Display
 		public void ShowWaitingScreen()
 		{
+			m_device.BeginSendEvent(WaitingScreenEventToken, new byte[] { 1 });
 		}
 
 		public void HideWaitingScreen()
 		{
+			m_device.BeginSendEvent(WaitingScreenEventToken, new byte[] { 0 });
 		}
 
 		public void DisplayNowPlaying()
 		{
+			JumpToMenu("NowPlaying");
 		}
 
 		public void CloseNowPlaying()
 		{
+			GoBack();
 		}
 
 		public void UpdatePlayStatus(StreamingStatus status)
 		{
+			m_device.BeginSendEvent(PlayStatusEventToken, new byte[] { (byte)status });
 		}
 
 		public void UpdateStatusBarText(string text)
 		{
+			m_device.BeginSendEvent(StatusBarTextEventToken, System.Text.Encoding.Default.GetBytes(text));
 		}
 
 		public void UpdateStreamingProgress(TimeSpan position, TimeSpan duration)
 		{
+			int seconds = (int)position.TotalSeconds, total = (int)duration.TotalSeconds;
+			m_device.BeginSendEvent(StreamingProgressEventToken, new byte[] { (byte)(seconds >> 8), (byte)seconds, (byte)(total >> 8), (byte)total });
 		}
 
+		/// <summary>Builds the DJ list menu again from the player's list.</summary>
 		public void RefreshDJList(MusicTrackCollection tracks)
 		{
+			lock (m_syncRoot)
+			{
+				IMenuBuildInfo menuBuildInfo = m_menuBuildInfoCollection[MenuBase.Ids.DJList];
+				IMenuBase menu = menuBuildInfo.Menu;
+				menu.DeleteAllChildMenuItems(this);
+				(m_memoryBuilders[new XmlNodeHandle(menuBuildInfo.Node.Attributes[Constants.Xml.Attributes.Builder]).GetString()] as MenuMemoryBuilder).BuildForward(menu, 1);
+				m_physicalMemory.InvalidateDirtyPages();
+			}
 		}
 
 		public void AppendToDJList(MusicTrackCollection tracks)
 		{
+			RefreshDJList(tracks);
 		}
 
+		/// <summary>Marks, or unmarks, the DJ list item of a track position as the one playing.</summary>
 		public void MarkTrackInDJList(int position, bool mark)
 		{
+			lock (m_syncRoot)
+			{
+				int index = 0;
+				foreach (IMenuItem menuItem in m_menuBuildInfoCollection[MenuBase.Ids.DJList].Menu.Items)
+				{
+					if (menuItem.MediaItem is MusicTrack && index++ == position)
+					{
+						menuItem.Checked = mark;
+						menuItem.CheckMark = Constants.Icons.Play;
+						menuItem.MemoryObject.MarkDirty();
+					}
+				}
+				m_physicalMemory.InvalidateDirtyPages();
+			}
 		}
 
 		public void UpdateVolumeStatus(int level, bool mute)
@@ -400,19 +503,47 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		#region Prompts
 		internal IPromptBox CreateNotification(string title, string message, bool isInterruptible)
 		{
-			return null;
+			return new PromptBox(this, m_promptManager, PromptType.NonBlocking, PromptSubType.Normal, title, message, 0, isInterruptible, false);
 		}
 
+		/// <summary>
+		/// Builds the prompt's menu from the Prompts node of its type, with its title and message,
+		/// and opens it; the menu the user was in is kept to go back to.
+		/// </summary>
 		internal void CreateAndDisplayPrompt(IPrompt prompt)
 		{
+			lock (m_syncRoot)
+			{
+				PromptItem promptItem = new PromptItem(prompt);
+				promptItem["Title"] = prompt.Title;
+				promptItem["Message"] = prompt.Message;
+				XmlNode promptNode = m_configuration.Prompts.SelectSingleNode(string.Format("RootMenu[@id='{0}']", prompt.Type));
+				IRootMenu rootMenu = (m_memoryBuilders[new XmlNodeHandle(promptNode.Attributes[Constants.Xml.Attributes.Builder]).GetString()] as MenuMemoryBuilder)
+					.Build(promptNode, promptItem, 0, 1) as IRootMenu;
+				prompt.RootMenus.Add(rootMenu);
+				prompt.ParentMenu = m_currentMenu != null ? m_currentMenu : m_mainIndexTable.RootMenu;
+				m_physicalMemory.InvalidateDirtyPages();
+				OpenItem(rootMenu.MemoryObject.VirtualAddress);
+			}
 		}
 
 		internal void RemovePromptFromMemory(IPrompt prompt)
 		{
+			lock (m_syncRoot)
+			{
+				foreach (IRootMenu rootMenu in prompt.RootMenus)
+				{
+					rootMenu.DeleteAllChildMenuItems(this);
+					rootMenu.MemoryObject.Free();
+				}
+				prompt.RootMenus.Clear();
+				m_physicalMemory.InvalidateDirtyPages();
+			}
 		}
 
 		internal void NotifyNonBlockingPromptBoxAnsweredByTheUser(IPromptBox promptBox, PromptType promptType)
 		{
+			Log.Info(string.Format("{0} prompt answered by the user", promptType));
 		}
 		#endregion
 	}

@@ -20,6 +20,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 
         private static PrivateFontCollection m_instance;
 
+        // GDI+ reads a memory font from its buffer for as long as the collection lives.
+        private System.Collections.ArrayList m_fontData = new System.Collections.ArrayList();
+
         private PrivateFontCollection()
         {
             m_privateFontCollection = new System.Drawing.Text.PrivateFontCollection();
@@ -47,6 +50,11 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
             {
                 m_privateFontCollection.Dispose();
             }
+            foreach (IntPtr ptrData in m_fontData)
+            {
+                m_fontData.Add(ptrData);
+            }
+            m_fontData.Clear();
         }
 
         public System.Drawing.FontFamily[] FontFamilies
@@ -109,7 +117,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                 // Pass the font to the font collection.
                 m_privateFontCollection.AddMemoryFont(ptrData, dataLength);
                 // Free the unsafe memory.
-                Marshal.FreeCoTaskMem(ptrData);
+                m_fontData.Add(ptrData);
             }
         }
     }

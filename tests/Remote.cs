@@ -6,6 +6,10 @@ using Calbelia.StreamPoint.Audio;
 using Calbelia.StreamPoint.IO.Atlanta;
 using Calbelia.StreamPoint.Media;
 using Calbelia.StreamPoint.MediaRemote.Atlanta;
+using Xunit;
+
+// One plug-in runs per process, as in the host.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 {
@@ -23,6 +27,33 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 			Device.Output = TextWriter.Null;
 			Plugin = new AtlantaMediaRemoteDevice(new StandInStreamPoint(Library, Sound), Device, Library, Player, Sound);
 			Plugin.Start();
+		}
+
+		/// <summary>The virtual address of a built menu.</summary>
+		public int Address(string menuId)
+		{
+			return Plugin.MenuBuildInfoCollection[menuId].Menu.MemoryObject.VirtualAddress;
+		}
+
+		/// <summary>The remote sends a routed or direct command code raised on a menu item.</summary>
+		public void Send(string commandId, int menuItemAddress)
+		{
+			INameByteArrayCollection codes = (INameByteArrayCollection)Plugin.Dictionaries["RoutedCommands"];
+			if (!codes.Contains(commandId))
+			{
+				codes = (INameByteArrayCollection)Plugin.Dictionaries["DirectCommands"];
+			}
+			Device.SendCommandToPc(codes[commandId][0], menuItemAddress);
+		}
+
+		/// <summary>Waits for the command queue's thread to bring the condition about.</summary>
+		public static void WaitFor(Func<bool> condition)
+		{
+			for (int i = 0; i < 100 && !condition(); i++)
+			{
+				System.Threading.Thread.Sleep(50);
+			}
+			Assert.True(condition());
 		}
 
 		public void Dispose()
