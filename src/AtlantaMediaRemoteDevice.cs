@@ -125,9 +125,27 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				m_volume = new AtlantaMediaRemoteVolume(this);
 				m_volume.Enabled = true;
 
-				m_device.BeginSetContrast((byte)UserPreferences.Contrast);
-				m_device.BeginSetKeypadBacklight((byte)UserPreferences.KeypadBacklight);
-				m_device.BeginSetLcdDisplayLight((byte)UserPreferences.LcdDisplayLightDuration);
+				OnUserPreferencesChanged(this, new UserPreferencesEventArgs(UserPreferences.Contrast));
+				OnUserPreferencesChanged(this, new UserPreferencesEventArgs(UserPreferences.KeypadBacklight));
+				OnUserPreferencesChanged(this, new UserPreferencesEventArgs(UserPreferences.LcdDisplayLightDuration));
+				UserPreferences.Changed += new UserPreferencesEventHandler(OnUserPreferencesChanged);
+			}
+		}
+
+		/// <summary>A remote setting that the user changed, or that was stored, goes to the remote.</summary>
+		private void OnUserPreferencesChanged(object sender, UserPreferencesEventArgs e)
+		{
+			if (e.Value is Contrast)
+			{
+				m_device.BeginSetContrast(Convert.ToByte(e.Value));
+			}
+			else if (e.Value is KeypadBacklight)
+			{
+				m_device.BeginSetKeypadBacklight(Convert.ToByte(e.Value));
+			}
+			else if (e.Value is LcdDisplayLightDuration)
+			{
+				m_device.BeginSetLcdDisplayLight(Convert.ToByte(e.Value));
 			}
 		}
 
@@ -141,6 +159,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 					return;
 				}
 
+				UserPreferences.Changed -= new UserPreferencesEventHandler(OnUserPreferencesChanged);
 				m_commandManager.ShutDown();
 				m_promptManager.ShutDown();
 				m_actionHandler.Dispose();

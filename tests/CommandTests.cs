@@ -19,5 +19,45 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				Remote.WaitFor(() => remote.Player.Status == StreamingStatus.Paused);
 			}
 		}
+
+		[Fact]
+		public void VolumeCommandsChangeTheVolumeAndTheRemoteFollows()
+		{
+			using (Remote remote = new Remote())
+			{
+				float before = remote.Sound.Volume.Level;
+				remote.Send("GlobalVolumeUp", remote.Address("NowPlaying"));
+				Remote.WaitFor(() => remote.Sound.Volume.Level > before);
+
+				remote.Send("Mute", remote.Address("NowPlaying"));
+				Remote.WaitFor(() => remote.Sound.Volume.Mute && remote.Device.Mute);
+			}
+		}
+
+		[Fact]
+		public void SettingIsSentToTheRemoteAndReadBackAtTheNextStart()
+		{
+			using (Remote remote = new Remote())
+			{
+				remote.Device.SendOpenSelectedFailed(remote.Address("Settings"));
+				remote.Device.SendOpenSelectedFailed(remote.Address("Contrast"));
+				remote.Send("ChangeContrast", remote.Address("High"));
+				Remote.WaitFor(() => remote.Device.Contrast == (byte)Contrast.High);
+				Assert.True(remote.Plugin.MenuBuildInfoCollection["High"].Menu.Checked);
+			}
+			Assert.Equal(Contrast.High, UserPreferences.Contrast);
+		}
+
+		[Fact]
+		public void CommandOrOpenOnAnUnknownAddressIsIgnored()
+		{
+			using (Remote remote = new Remote())
+			{
+				remote.Send("PlayPause", 0x7FFF00);
+				remote.Device.SendOpenSelectedFailed(0x7FFF00);
+				System.Threading.Thread.Sleep(200);
+				Assert.NotEqual(StreamingStatus.Playing, remote.Player.Status);
+			}
+		}
 	}
 }

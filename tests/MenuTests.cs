@@ -1,0 +1,36 @@
+using System.Linq;
+using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;
+using Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects;
+using Xunit;
+
+namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
+{
+	public class MenuTests
+	{
+		[Fact]
+		public void DynamicMenuIsBuiltWhenTheRemoteFailsToOpenIt()
+		{
+			using (Remote remote = new Remote())
+			{
+				IMenuBase radios = remote.Plugin.MenuBuildInfoCollection["AllRadio"].Menu;
+				Assert.False(radios.IsParent);
+
+				remote.Device.SendOpenSelectedFailed(radios.MemoryObject.VirtualAddress);
+
+				Assert.Equal(remote.Library.Radios.Count, radios.Items.Count);
+				Assert.Contains(remote.Device.Calls, call => call.Contains("event"));
+			}
+		}
+
+		[Fact]
+		public void LongTextIsCutWithTheEllipsisByte()
+		{
+			using (Remote remote = new Remote())
+			{
+				StringResourceMemoryObject text = new StringResourceMemoryObject(new string('a', 100));
+				Assert.Equal(66, text.GetMinSizeToAllocate(remote.Plugin.VirtualMemoryManager));
+				Assert.Equal(0x85, text.Payload.Last());
+			}
+		}
+	}
+}
