@@ -1,4 +1,5 @@
 using Calbelia.StreamPoint.Media;
+using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;
 using Xunit;
 
 namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
@@ -57,6 +58,41 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				remote.Device.SendOpenSelectedFailed(0x7FFF00);
 				System.Threading.Thread.Sleep(200);
 				Assert.NotEqual(StreamingStatus.Playing, remote.Player.Status);
+			}
+		}
+	
+		[Fact]
+		public void DJListCommandsOnLibraryItems()
+		{
+			using (Remote remote = new Remote())
+			{
+				remote.Device.SendOpenSelectedFailed(remote.Address("MyMusic"));
+				remote.Device.SendOpenSelectedFailed(remote.Address("Tracks"));
+				IMenuBase tracks = remote.Plugin.MenuBuildInfoCollection["Tracks"].Menu;
+
+				remote.Send("AppendToDJList", tracks.Items[0].MemoryObject.VirtualAddress);
+				Remote.WaitFor(() => remote.Player.Tracks.Count == 1);
+				Remote.WaitFor(() => remote.Plugin.MenuBuildInfoCollection["DJList"].Menu.Items.Count > 1);
+
+				remote.Send("ClearDJList", remote.Address("NowPlaying"));
+				Remote.WaitFor(() => remote.Player.Tracks.Count == 0);
+			}
+		}
+
+		[Fact]
+		public void RadioPlaysAndNextDuringRadioDoesNothing()
+		{
+			using (Remote remote = new Remote())
+			{
+				IMenuBase radios = remote.Plugin.MenuBuildInfoCollection["AllRadio"].Menu;
+				remote.Device.SendOpenSelectedFailed(radios.MemoryObject.VirtualAddress);
+
+				remote.Send("PlayRadio", radios.Items[0].MemoryObject.VirtualAddress);
+				Remote.WaitFor(() => remote.Player.CurrentRadio != null && remote.Player.Status == StreamingStatus.Playing);
+
+				remote.Send("Next", remote.Address("NowPlaying"));
+				System.Threading.Thread.Sleep(200);
+				Assert.Same(radios.Items[0].MediaItem, remote.Player.CurrentRadio);
 			}
 		}
 	}
