@@ -16,6 +16,7 @@ using Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders;
 using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;
 using Calbelia.StreamPoint.Vmm;
 using Calbelia.Xml;
+using Calbelia.Collections;
 
 namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 {
@@ -53,6 +54,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		private NavigationManager m_navigationManager;
 		private DJListDataProvider m_djListDataProvider;
 		private IMenuBase m_currentMenu;
+		private PagePredictor m_pagePredictor = new PagePredictor();
+		/// <summary>Items kept in memory on each side of the current one.</summary>
+		private const int PrefetchItemCount = 4;
 		private static readonly Calbelia.Diagnostics.Log.Log Log = new Calbelia.Diagnostics.Log.Log();
 		#endregion
 
@@ -286,9 +290,31 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		#endregion
 
 		#region IVirtualMemoryControl
+		/// <summary>
+		/// Chooses the page that the user needs least: not the index table's, not one of the
+		/// current item's ancestors or of the items around it, and of the highest priority value
+		/// (the deepest menus). Null leaves the choice to the memory manager.
+		/// </summary>
 		public IMemoryPage GetPageToOverwrite()
 		{
-			return null;
+			Set neededPages = new Set();
+			IMenuItem menuItem = m_currentMenu as IMenuItem;
+			if (menuItem != null)
+			{
+				neededPages.Add(m_pagePredictor.GetAncestorMenuMemoryPages(menuItem));
+				neededPages.Add(m_pagePredictor.GetSiblingMenuItemMemoryPages(menuItem, PrefetchItemCount, PrefetchItemCount));
+			}
+
+			IMemoryPage pageToOverwrite = null;
+			foreach (IMemoryPage page in m_physicalMemory.Pages)
+			{
+				if (page != null && page.VirtualBaseAddress != 0 && !neededPages.Contains(page) &&
+					(pageToOverwrite == null || page.Priority > pageToOverwrite.Priority))
+				{
+					pageToOverwrite = page;
+				}
+			}
+			return pageToOverwrite;
 		}
 		#endregion
 

@@ -32,5 +32,20 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				Assert.Equal(0x85, text.Payload.Last());
 			}
 		}
+	
+		[Fact]
+		public void PageFaultLoadsThePageIntoTheRemoteAndAnUnknownPageIsIgnored()
+		{
+			using (Remote remote = new Remote())
+			{
+				remote.Device.SendPageFault(0);
+				byte[] page = remote.Device.ReadVirtualPage(0);
+				Assert.NotNull(page);
+				Assert.Equal(remote.Address("Home"), (page[0] << 16) + (page[1] << 8) + page[2]);
+
+				remote.Device.SendPageFault(0x7FFF);
+				Assert.Null(remote.Device.ReadVirtualPage(0x7FFF));
+			}
+		}
 	}
 }
