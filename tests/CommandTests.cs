@@ -1,3 +1,4 @@
+using Calbelia.StreamPoint.Audio;
 using Calbelia.StreamPoint.Media;
 using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;
 using Xunit;
@@ -93,6 +94,24 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				remote.Send("Next", remote.Address("NowPlaying"));
 				System.Threading.Thread.Sleep(200);
 				Assert.Same(radios.Items[0].MediaItem, remote.Player.CurrentRadio);
+			}
+		}
+	
+		[Fact]
+		public void RoomCommandsActOnTheirOutput()
+		{
+			using (Remote remote = new Remote())
+			{
+				IMenuBase rooms = remote.Plugin.MenuBuildInfoCollection["Rooms"].Menu;
+				remote.Device.SendOpenSelectedFailed(rooms.MemoryObject.VirtualAddress);
+				Room room = (Room)rooms.Items[1].MediaItem;
+				Assert.False(rooms.Items[1].Checked);
+
+				remote.Send("ItemMute", rooms.Items[1].MemoryObject.VirtualAddress);
+				Remote.WaitFor(() => room.Volume.Mute);
+
+				remote.Send("EnableOrDisableAudioOutput", rooms.Items[1].MemoryObject.VirtualAddress);
+				Remote.WaitFor(() => room.Enabled);
 			}
 		}
 	}
