@@ -1,3 +1,4 @@
+using System.Linq;
 using Calbelia.StreamPoint.Audio;
 using Calbelia.StreamPoint.Media;
 using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;
@@ -112,6 +113,33 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 
 				remote.Send("EnableOrDisableAudioOutput", rooms.Items[1].MemoryObject.VirtualAddress);
 				Remote.WaitFor(() => room.Enabled);
+			}
+		}
+	
+		[Fact]
+		public void BrowsingCommandsOpenMenusOnTheRemote()
+		{
+			using (Remote remote = new Remote())
+			{
+				remote.Device.SendOpenSelectedFailed(remote.Address("Settings"));
+				remote.Send("GoBack", remote.Address("Contrast"));
+				int home = remote.Address("Home");
+				Remote.WaitFor(() => remote.Device.SentEvents.Last().Token == AtlantaMediaRemoteDevice.OpenMenuEventToken &&
+					remote.Device.SentEvents.Last().Data.SequenceEqual(new byte[] { (byte)(home >> 16), (byte)(home >> 8), (byte)home }));
+				remote.Send("KeystrokePlayPause", remote.Address("NowPlaying"));
+				Remote.WaitFor(() => Calbelia.Win32.WinAPI.User32.SentKeys.Count > 0);
+			}
+		}
+
+		[Fact]
+		public void EmptyRadioListGivesItsNotification()
+		{
+			using (Remote remote = new Remote(new MusicRepository()))
+			{
+				remote.Device.SendOpenSelectedFailed(remote.Address("AllRadio"));
+				Remote.WaitFor(() => remote.Plugin.MenuBuildInfoCollection.Contains("NonBlocking"));
+				IMenuBase notification = remote.Plugin.MenuBuildInfoCollection["NonBlocking"].Menu;
+				Assert.Equal("No stations", notification.Attributes[1].Value);
 			}
 		}
 	}

@@ -16,13 +16,19 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 	internal sealed class Remote : IDisposable
 	{
 		public readonly StandInAtlantaMediaRemote Device = new StandInAtlantaMediaRemote(AtlantaMediaRemoteDevice.PhysicalPageCount, AtlantaMediaRemoteDevice.PageSize);
-		public readonly MusicRepository Library = MusicRepository.Load(MusicRepository.DefaultLibraryPath);
+		public readonly MusicRepository Library;
 		public readonly StandInSoundController Sound = new StandInSoundController();
 		public readonly StandInMediaPlayer Player = new StandInMediaPlayer(1);
 		public readonly AtlantaMediaRemoteDevice Plugin;
 
 		public Remote()
+			: this(MusicRepository.Load(MusicRepository.DefaultLibraryPath))
 		{
+		}
+
+		public Remote(MusicRepository library)
+		{
+			Library = library;
 			ProductId.Current = new ProductId("AtlantaTests", Path.Combine(Path.GetTempPath(), "AtlantaTests-" + Guid.NewGuid().ToString("N")));
 			Device.Output = TextWriter.Null;
 			Plugin = new AtlantaMediaRemoteDevice(new StandInStreamPoint(Library, Sound), Device, Library, Player, Sound);
