@@ -50,11 +50,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
             {
                 m_privateFontCollection.Dispose();
             }
-            foreach (IntPtr ptrData in m_fontData)
-            {
-                m_fontData.Add(ptrData);
-            }
+            IntPtr[] fontData = (IntPtr[])m_fontData.ToArray(typeof(IntPtr));
             m_fontData.Clear();
+            foreach (IntPtr ptrData in fontData)
+            {
+                Marshal.FreeCoTaskMem(ptrData);
+            }
         }
 
         public System.Drawing.FontFamily[] FontFamilies
