@@ -68,9 +68,6 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 			}
 
 			s_plugin.ShutDown();
-			// The plug-in's command queue thread is not a background thread and outlives ShutDown:
-			// end the process as the host does when it closes.
-			Environment.Exit(0);
 			return 0;
 		}
 

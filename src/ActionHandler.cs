@@ -232,10 +232,14 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				IMenuItem currentMenuItem = currentMenuBase as IMenuItem;
 
 				// A code found in the routed table takes precedence over the direct table; a code
-				// found in neither passes a null command id to the direct path.
+				// found in neither is reported and ignored.
 				if (m_routedCommands.ContainsKey(actionCode))
 				{
 					TreateRoutedCommand(currentMenuItem, m_routedCommands[actionCode] as string, actionCode);
+				}
+				else if (!m_directCommands.ContainsKey(actionCode))
+				{
+					Log.Warning("Unknown command code 0x{0:X02}", actionCode);
 				}
 				else
 				{

@@ -133,6 +133,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				OnUserPreferencesChanged(this, new UserPreferencesEventArgs(UserPreferences.KeypadBacklight));
 				OnUserPreferencesChanged(this, new UserPreferencesEventArgs(UserPreferences.LcdDisplayLightDuration));
 				UserPreferences.Changed += new UserPreferencesEventHandler(OnUserPreferencesChanged);
+
+				// The image goes to the remote as far as its pages go; the rest comes on page faults.
+				foreach (IMemoryPage page in m_virtualMemory.Pages)
+				{
+					m_virtualMemory.ProcessPageFault(page.VirtualBaseAddress);
+				}
 			}
 		}
 
@@ -165,6 +171,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 
 				UserPreferences.Changed -= new UserPreferencesEventHandler(OnUserPreferencesChanged);
 				m_commandManager.ShutDown();
+				m_commandManager.Dispose();
 				m_promptManager.ShutDown();
 				m_actionHandler.Dispose();
 				m_volume.Dispose();

@@ -52,11 +52,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 		}
 
 		[Fact]
-		public void CommandOrOpenOnAnUnknownAddressIsIgnored()
+		public void UnknownAddressOrCommandCodeIsIgnored()
 		{
 			using (Remote remote = new Remote())
 			{
 				remote.Send("PlayPause", 0x7FFF00);
+				remote.Device.SendCommandToPc(0xEE, remote.Address("NowPlaying"));
 				remote.Device.SendOpenSelectedFailed(0x7FFF00);
 				System.Threading.Thread.Sleep(200);
 				Assert.NotEqual(StreamingStatus.Playing, remote.Player.Status);

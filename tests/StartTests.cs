@@ -12,6 +12,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 			{
 				Assert.Equal(0, remote.Plugin.MainIndexTable.MemoryObject.VirtualAddress);
 				Assert.Equal("Home", remote.Plugin.MainIndexTable.RootMenu.Id);
+				Assert.NotNull(remote.Device.ReadVirtualPage(0));
 				foreach (string dictionary in new[] { "RoutedCommands", "DirectCommands", "Attributes", "HardwareEvents", "Actions" })
 				{
 					Assert.True(remote.Plugin.Dictionaries.ContainsKey(dictionary), dictionary);
