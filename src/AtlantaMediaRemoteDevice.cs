@@ -15,7 +15,6 @@ using Calbelia.StreamPoint.MediaRemote.Atlanta.Commands;
 using Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders;
 using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;
 using Calbelia.StreamPoint.Vmm;
-using Calbelia.Xml;
 using Calbelia.Collections;
 
 namespace Calbelia.StreamPoint.MediaRemote.Atlanta
@@ -113,8 +112,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				m_stencils = m_memoryBuilders["StencilList"].Build(m_configuration.Stencils) as IStencilList;
 				m_characterMaps = m_memoryBuilders["CharacterMaps"].Build(m_configuration.CharacterMaps) as ICharacterMapList;
 				m_sharedBindingLists = m_memoryBuilders["BindingLists"].Build(m_configuration.BindingLists) as ISharedBindingListSet;
-				indexTable.RootMenu = m_memoryBuilders[new XmlNodeHandle(m_configuration.RootMenu.Attributes[Constants.Xml.Attributes.Builder]).GetString()]
-					.Build(m_configuration.RootMenu) as IRootMenu;
+				indexTable.RootMenu = m_memoryBuilders[m_configuration.RootMenu].Build(m_configuration.RootMenu) as IRootMenu;
 				indexTable.PermanentBindings = indexTable.RootMenu.Bindings;
 
 				EventReceiver.Get(m_device).AddEvent((int)IAtlantaMediaRemoteEvents.PageFault, new EventHandler(OnPageFault));
@@ -507,7 +505,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				IMenuBuildInfo menuBuildInfo = m_menuBuildInfoCollection[MenuBase.Ids.DJList];
 				IMenuBase menu = menuBuildInfo.Menu;
 				menu.DeleteAllChildMenuItems(this);
-				(m_memoryBuilders[new XmlNodeHandle(menuBuildInfo.Node.Attributes[Constants.Xml.Attributes.Builder]).GetString()] as MenuMemoryBuilder).BuildForward(menu, 1);
+				(m_memoryBuilders[menuBuildInfo.Node] as MenuMemoryBuilder).BuildForward(menu, 1);
 				m_physicalMemory.InvalidateDirtyPages();
 			}
 		}
@@ -570,7 +568,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				promptItem["Title"] = prompt.Title;
 				promptItem["Message"] = prompt.Message;
 				XmlNode promptNode = m_configuration.Prompts.SelectSingleNode(string.Format("RootMenu[@id='{0}']", prompt.Type));
-				IRootMenu rootMenu = (m_memoryBuilders[new XmlNodeHandle(promptNode.Attributes[Constants.Xml.Attributes.Builder]).GetString()] as MenuMemoryBuilder)
+				IRootMenu rootMenu = (m_memoryBuilders[promptNode] as MenuMemoryBuilder)
 					.Build(promptNode, promptItem, 0, 1) as IRootMenu;
 				prompt.RootMenus.Add(rootMenu);
 				prompt.ParentMenu = m_currentMenu != null ? m_currentMenu : m_mainIndexTable.RootMenu;

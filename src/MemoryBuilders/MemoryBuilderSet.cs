@@ -1,11 +1,14 @@
 /*
  * Creates the listed memory builders for one device and its objects and indexes them by type name
  * with "MemoryBuilder" removed, so LeafMenuItemMemoryBuilder is found as "LeafMenuItem". A builder
- * can be looked up by that short name or by its Type, which is reduced the same way. Enumeration
+ * can be looked up by that short name, by its Type, which is reduced the same way, or by the
+ * specification node that names it in its builder attribute. Enumeration
  * yields the builders in Hashtable order, not in the order they were created.
  */
 using System;
 using System.Collections;
+using System.Xml;
+using Calbelia.Xml;
 
 namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 {
@@ -80,6 +83,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
             // An unknown name gives null rather than an exception, because Hashtable returns null
             // for missing keys.
             get { return m_memoryBuilders[name] as IMemoryBuilder; }
+        }
+
+        public IMemoryBuilder this[XmlNode specificationNode]
+        {
+            // The builder that a specification node names in its builder attribute.
+            get { return this[new XmlNodeHandle(specificationNode.Attributes[Constants.Xml.Attributes.Builder]).GetString()]; }
         }
 
         public IMemoryBuilder this[Type type]

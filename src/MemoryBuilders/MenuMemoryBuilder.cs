@@ -119,7 +119,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 		{
 			foreach (XmlNode childNode in menu.Node.SelectNodes(Constants.Xml.XPath.Children))
 			{
-				MenuMemoryBuilder builder = MemoryBuilders[new XmlNodeHandle(childNode.Attributes[Constants.Xml.Attributes.Builder]).GetString()] as MenuMemoryBuilder;
+				MenuMemoryBuilder builder = MemoryBuilders[childNode] as MenuMemoryBuilder;
 				XmlNode sourceNode = childNode.SelectSingleNode(Constants.Xml.Elements.Source);
 
 				if (sourceNode == null)
