@@ -32,7 +32,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 			ProductId.Current = new ProductId("AtlantaExample");
 			s_device = new StandInAtlantaMediaRemote(AtlantaMediaRemoteDevice.PhysicalPageCount, AtlantaMediaRemoteDevice.PageSize);
 			MusicRepository library = MusicRepository.Load(MusicRepository.DefaultLibraryPath);
-			s_sound = new StandInSoundController();
+			s_sound = new StandInSoundController("Living room", "Kitchen", "Bedroom");
 			s_player = new StandInMediaPlayer(1);
 			s_plugin = new AtlantaMediaRemoteDevice(new StandInStreamPoint(library, s_sound), s_device, library, s_player, s_sound);
 			s_plugin.Start();

@@ -133,14 +133,43 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 		}
 
 		[Fact]
-		public void EmptyRadioListGivesItsNotification()
+		public void EmptyLibraryAndNoRoomsGiveNotificationsAndAppendNothing()
 		{
 			using (Remote remote = new Remote(new MusicRepository()))
 			{
 				remote.Device.SendOpenSelectedFailed(remote.Address("AllRadio"));
 				Remote.WaitFor(() => remote.Plugin.MenuBuildInfoCollection.Contains("NonBlocking"));
-				IMenuBase notification = remote.Plugin.MenuBuildInfoCollection["NonBlocking"].Menu;
-				Assert.Equal("No stations", notification.Attributes[1].Value);
+				IMenuBase stations = remote.Plugin.MenuBuildInfoCollection["NonBlocking"].Menu;
+				Assert.Equal("No stations", stations.Attributes[1].Value);
+				remote.Send("Ok", stations.Items[0].MemoryObject.VirtualAddress);
+				Remote.WaitFor(() => !stations.MemoryObject.IsReserved);
+
+				remote.Device.SendOpenSelectedFailed(remote.Address("Rooms"));
+				Remote.WaitFor(() => remote.Plugin.MenuBuildInfoCollection["NonBlocking"].Menu != stations);
+				Assert.Equal("No rooms", remote.Plugin.MenuBuildInfoCollection["NonBlocking"].Menu.Attributes[1].Value);
+
+				remote.Device.SendOpenSelectedFailed(remote.Address("MyMusic"));
+				remote.Send("AppendCollectionToDJList", remote.Address("Tracks"));
+				System.Threading.Thread.Sleep(200);
+				Assert.Empty(remote.Player.Tracks);
+				Assert.Equal(0, remote.Plugin.MenuBuildInfoCollection["DJList"].Menu.Items.OfType<IMenuItem>().Count(i => i.MediaItem is MusicTrack));
+			}
+		}
+
+		[Fact]
+		public void ChangeAudioOutputRestartsOnlyAPlayingPlayer()
+		{
+			using (Remote remote = new Remote())
+			{
+				remote.Device.SendOpenSelectedFailed(remote.Address("Rooms"));
+				int room = remote.Plugin.MenuBuildInfoCollection["Rooms"].Menu.Items[1].MemoryObject.VirtualAddress;
+				remote.Send("ReplaceDJListWithAllTracksAndPlay", remote.Address("NowPlaying"));
+				remote.Send("Stop", remote.Address("NowPlaying"));
+				Remote.WaitFor(() => remote.Player.Status == StreamingStatus.Ready);
+
+				remote.Send("ChangeAudioOutput", room);
+				System.Threading.Thread.Sleep(200);
+				Assert.Equal(StreamingStatus.Ready, remote.Player.Status);
 			}
 		}
 	}

@@ -17,18 +17,19 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 	{
 		public readonly StandInAtlantaMediaRemote Device = new StandInAtlantaMediaRemote(AtlantaMediaRemoteDevice.PhysicalPageCount, AtlantaMediaRemoteDevice.PageSize);
 		public readonly MusicRepository Library;
-		public readonly StandInSoundController Sound = new StandInSoundController();
+		public readonly StandInSoundController Sound;
 		public readonly StandInMediaPlayer Player = new StandInMediaPlayer(1);
 		public readonly AtlantaMediaRemoteDevice Plugin;
 
 		public Remote()
-			: this(MusicRepository.Load(MusicRepository.DefaultLibraryPath))
+			: this(MusicRepository.Load(MusicRepository.DefaultLibraryPath), "Living room", "Kitchen", "Bedroom")
 		{
 		}
 
-		public Remote(MusicRepository library)
+		public Remote(MusicRepository library, params string[] roomNames)
 		{
 			Library = library;
+			Sound = new StandInSoundController(roomNames);
 			ProductId.Current = new ProductId("AtlantaTests", Path.Combine(Path.GetTempPath(), "AtlantaTests-" + Guid.NewGuid().ToString("N")));
 			Device.Output = TextWriter.Null;
 			Plugin = new AtlantaMediaRemoteDevice(new StandInStreamPoint(Library, Sound), Device, Library, Player, Sound);

@@ -44,13 +44,9 @@ namespace Calbelia.StreamPoint.Audio
 		private readonly SoundControllerVolume m_volume = new SoundControllerVolume("Master", -60f, 0f, -20f);
 		private readonly List<Room> m_rooms = new List<Room>();
 
-		/// <summary>Rooms of these names; with none, "Living room", "Kitchen" and "Bedroom".</summary>
+		/// <summary>Rooms of these names (none: the PC's own output only).</summary>
 		public StandInSoundController(params string[] roomNames)
 		{
-			if (roomNames == null || roomNames.Length == 0)
-			{
-				roomNames = new string[] { "Living room", "Kitchen", "Bedroom" };
-			}
 			for (int i = 0; i < roomNames.Length; i++)
 			{
 				m_rooms.Add(new Room("room:" + i, roomNames[i], i == 0));
