@@ -147,6 +147,11 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 			}
 			Console.WriteLine("Image: {0} pages of {1} bytes, {2} memory objects, {3} bytes; index table at 0x{4:X06}.",
 				pages, memory.PageSize, objects, bytes, s_plugin.MainIndexTable.MemoryObject.VirtualAddress);
+			foreach (ICharacterMapResource map in s_plugin.CharacterMaps)
+			{
+				Console.WriteLine("Character map {0} (index {1}): {2} px, {3} glyphs, {4} bytes.",
+					map.Id, map.Index, map.FontHeightInPixels, map.MemoryObject.Payload[3], map.MemoryObject.Payload.Length);
+			}
 		}
 
 		private static void PrintCommands()

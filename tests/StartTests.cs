@@ -1,3 +1,4 @@
+using System.Linq;
 using Calbelia.StreamPoint.MediaRemote.Atlanta;
 using Xunit;
 
@@ -16,6 +17,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				foreach (string dictionary in new[] { "RoutedCommands", "DirectCommands", "Attributes", "HardwareEvents", "Actions" })
 				{
 					Assert.True(remote.Plugin.Dictionaries.ContainsKey(dictionary), dictionary);
+				}
+				foreach (ICharacterMapResource map in remote.Plugin.CharacterMaps)
+				{
+					byte[] payload = map.MemoryObject.Payload;
+					Assert.Equal(map.FontHeightInPixels, payload[1]);
+					Assert.Contains(payload.Skip(4 + 3 * payload[3]), column => column != 0);
 				}
 			}
 		}
