@@ -43,6 +43,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		private IMenuBuildInfoCollection m_menuBuildInfoCollection;
 
 		private IPhysicalMemory m_physicalMemory;
+		private PhysicalMemoryChecker m_physicalMemoryChecker;
 		private IVirtualMemoryManagement m_virtualMemory;
 		private AtlantaMediaRemoteVolume m_volume;
 
@@ -98,6 +99,10 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			{
 				m_configuration = new MediaRemoteConfiguration();
 				m_physicalMemory = new PhysicalMemory(PhysicalPageCount, PageSize, m_device);
+#if DEBUG
+				// Debug builds check every page packet against the remote's page life cycle.
+				m_physicalMemoryChecker = new PhysicalMemoryChecker(PhysicalPageCount, PageSize, m_device);
+#endif
 				m_virtualMemory = new VirtualMemoryManager(m_physicalMemory, VirtualPageCount, PageSize, this);
 				m_memoryBuilders = new MemoryBuilderSet(this, this);
 				m_menuBuildInfoCollection = new MenuBuildInfoCollection();
@@ -176,6 +181,10 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				EventReceiver.Close(this);
 				m_mainIndexTable.MemoryObject.Free();
 				m_device.BeginInvalidateAllPhysicalPages();
+				if (m_physicalMemoryChecker != null)
+				{
+					m_physicalMemoryChecker.Dispose();
+				}
 				m_commandManager = null;
 			}
 		}

@@ -47,5 +47,15 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				Assert.Null(remote.Device.ReadVirtualPage(0x7FFF));
 			}
 		}
+
+		[Fact]
+		public void PagePacketBreakingThePageLifeCycleIsCaught()
+		{
+			using (Remote remote = new Remote())
+			{
+				// Page 0x3F was never validated, so the remote cannot request it back.
+				Assert.Throws<PhysicalMemoryException>(() => remote.Device.Receive(100, new byte[] { 0x11, 0x3F }));
+			}
+		}
 	}
 }
