@@ -176,6 +176,20 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 					m_mediaRemote.HideWaitingScreen();
 
 					break;
+
+				case SendEventToken.SelectionChanged:
+					IMenuItem selectedItem;
+					lock (this.PhysicalMemoryManager)
+					{
+						selectedItem = GetMenu((((data[1] << 8) + data[2]) << 8) + data[3]) as IMenuItem;
+					}
+
+					if (selectedItem != null)
+					{
+						m_mediaRemote.ChangeSelectedItem(selectedItem, (sbyte)data[4]);
+					}
+
+					break;
 			}
 		}
 

@@ -52,6 +52,8 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		private ActionHandler m_actionHandler;
 		private PromptManager m_promptManager;
 		private NavigationManager m_navigationManager;
+		private FastTransition m_fastTransition;
+		private PrefetchWindow m_prefetchWindow;
 		private DJListDataProvider m_djListDataProvider;
 		private IMenuBase m_currentMenu;
 		private PagePredictor m_pagePredictor = new PagePredictor();
@@ -370,7 +372,87 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		public void Open(IMenuBase menu)
 		{
 			m_currentMenu = menu;
+			EndFastTransition();
+			if (menu is IMenuItem)
+			{
+				m_navigationManager.Add(new NavigationPoint(menu as IMenuItem, 0));
+			}
 			OpenItem(menu.MemoryObject.VirtualAddress);
+		}
+
+		/// <summary>
+		/// The remote moved its selection: a fast wheel in a list with fast items makes the items
+		/// ahead jump to the next fast item, until the wheel slows down or turns; the pages of the
+		/// items around the selection are loaded before they are shown.
+		/// </summary>
+		internal void ChangeSelectedItem(IMenuItem menuItem, int wheelSpeed)
+		{
+			lock (m_syncRoot)
+			{
+				m_navigationManager.Add(new NavigationPoint(menuItem, wheelSpeed));
+				if (m_fastTransition != null && (!m_navigationManager.IsScrollingFast || m_navigationManager.DirectionIsTransversal ||
+					m_fastTransition.ScrollingDirection != m_navigationManager.ScrollingDirection))
+				{
+					EndFastTransition();
+				}
+				if (m_fastTransition == null && m_navigationManager.IsScrollingFast &&
+					menuItem.CollectionId == CollectionId.Normal && menuItem.Parent.FastItems.Count > 0)
+				{
+					m_fastTransition = new FastTransition(menuItem, m_navigationManager.ScrollingDirection);
+					m_fastTransition.Transfer(m_device);
+				}
+
+				if (m_prefetchWindow == null || m_prefetchWindow.MenuItem.Parent != menuItem.Parent || m_prefetchWindow.MenuItem.CollectionId != menuItem.CollectionId)
+				{
+					m_prefetchWindow = new PrefetchWindow(menuItem);
+					Prefetch(m_prefetchWindow);
+				}
+				else if (m_prefetchWindow.SlideDownNeeded(menuItem))
+				{
+					m_prefetchWindow.SlideDown();
+					Prefetch(m_prefetchWindow);
+				}
+				else if (m_prefetchWindow.SlideUpNeeded(menuItem))
+				{
+					m_prefetchWindow.SlideUp();
+					Prefetch(m_prefetchWindow);
+				}
+
+				if (SelectedItemChanged != null)
+				{
+					SelectedItemChanged(menuItem, wheelSpeed);
+				}
+			}
+		}
+
+		private void EndFastTransition()
+		{
+			if (m_fastTransition != null)
+			{
+				m_fastTransition.Restore(m_device);
+				m_fastTransition = null;
+			}
+		}
+
+		/// <summary>Loads into the remote the pages of the window's items that it does not hold.</summary>
+		private void Prefetch(PrefetchWindow window)
+		{
+			if (PrefetchStarted != null)
+			{
+				PrefetchStarted(window.MenuItem, window.LowIndex, window.MediumIndex, window.HighIndex, window.LowThreshold, window.HighThreshold);
+			}
+			for (int index = window.LowIndex; index <= window.HighIndex; index++)
+			{
+				int virtualBaseAddress = window.MenuItem.Collection[index].MemoryObject.VirtualAddress >> 8;
+				if (m_physicalMemory.FindPage(virtualBaseAddress) == null)
+				{
+					m_virtualMemory.ProcessPageFault(virtualBaseAddress);
+				}
+			}
+			if (PrefetchDone != null)
+			{
+				PrefetchDone(window.MenuItem, window.LowIndex, window.MediumIndex, window.HighIndex, window.LowThreshold, window.HighThreshold);
+			}
 		}
 
 		public void OpenItem(int virtualAddress)

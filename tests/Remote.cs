@@ -53,6 +53,14 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 			Device.SendCommandToPc(codes[commandId][0], menuItemAddress);
 		}
 
+		/// <summary>The remote reports that the wheel moved its selection to an item (speed negative going down).</summary>
+		public void Select(Calbelia.StreamPoint.MediaRemote.Atlanta.Menu.IMenuItem item, int wheelSpeed)
+		{
+			int address = item.MemoryObject.VirtualAddress;
+			Device.Receive((int)Calbelia.StreamPoint.IO.IAtlantaMediaRemoteEvents.SendEvent,
+				new byte[] { (byte)SendEventToken.SelectionChanged, (byte)(address >> 16), (byte)(address >> 8), (byte)address, (byte)(sbyte)wheelSpeed });
+		}
+
 		/// <summary>Waits for the command queue's thread to bring the condition about.</summary>
 		public static void WaitFor(Func<bool> condition)
 		{

@@ -136,15 +136,43 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 						Query sort = new Query();
 						sort.Sort = new XmlNodeHandle(sourceNode.SelectSingleNode(Constants.Xml.Elements.Sort)).GetString();
 
-						foreach (MediaItem mediaItem in Query.Sorted(dataProvider.GetMediaItems(menu.MediaItem, menu.Query), sort))
+						int firstPosition = menu.Items.Count;
+						System.Collections.Generic.List<MediaItem> mediaItems = Query.Sorted(dataProvider.GetMediaItems(menu.MediaItem, menu.Query), sort);
+						foreach (MediaItem mediaItem in mediaItems)
 						{
 							menu.Items.Add(builder.DoBuildItem(childNode, mediaItem, menuDepth + 1, nbMenuLevelsToBuild - 1, true, buildStaticOnly) as IMenuItem);
+						}
+
+						if (mediaItems.Count >= Configuration.MinItemCountForFastMenu)
+						{
+							BuildFastItems(menu, childNode, builder, mediaItems, firstPosition, menuDepth, buildStaticOnly);
 						}
 					}
 				}
 			}
 
 			menu.ChildrenAreBuilt = true;
+		}
+
+		/// <summary>
+		/// A long list gets fast items: a copy of the first item of each group whose names start
+		/// with the same characters, standing at that item's position, for fast scrolling to land on.
+		/// </summary>
+		private static void BuildFastItems(IMenuBase menu, XmlNode childNode, MenuMemoryBuilder builder, System.Collections.Generic.List<MediaItem> mediaItems, int firstPosition, int menuDepth, bool buildStaticOnly)
+		{
+			string previousKey = null;
+			for (int i = 0; i < mediaItems.Count; i++)
+			{
+				string name = mediaItems[i][MediaItem.NameProperty] ?? String.Empty;
+				string key = name.Substring(0, Math.Min(Configuration.FastItemCharactersCount, name.Length)).ToUpperInvariant();
+				if (key != previousKey)
+				{
+					IMenuItem fastItem = builder.DoBuildItem(childNode, mediaItems[i], menuDepth + 1, 0, true, buildStaticOnly) as IMenuItem;
+					fastItem.ItemPosition = firstPosition + i;
+					menu.FastItems.Add(fastItem);
+					previousKey = key;
+				}
+			}
 		}
 
 		/// <summary>

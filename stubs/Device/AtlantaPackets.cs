@@ -14,7 +14,11 @@ namespace Calbelia.StreamPoint.IO.Atlanta
 
 		/// <summary>The remote could not open a menu. Bytes: token, menu virtual address (24 bits,
 		/// big-endian).</summary>
-		OpenSelectedFailed = 0x02
+		OpenSelectedFailed = 0x02,
+
+		/// <summary>The user moved the selection with the wheel. Bytes: token, selected item virtual
+		/// address (24 bits, big-endian), wheel speed (signed byte, negative when scrolling down).</summary>
+		SelectionChanged = 0x03
 	}
 
 	/// <summary>
