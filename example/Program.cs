@@ -40,7 +40,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 			PrintImage();
 			PrintCommands();
 			PrintMenus();
-			Console.WriteLine("Type packets \"<event> <hex bytes>\" (23 = SendEvent, 21 = PageFault), or cmd <name> <address>, open <address>, page <base>, menus, status, quit.");
+			Console.WriteLine("Type packets \"<event> <hex bytes>\" (23 = SendEvent, 21 = PageFault), or cmd <name> <address>, open <address>, page <base>, prompt <type> <title> <message>, menus, status, quit.");
 
 			string line;
 			while ((line = Console.ReadLine()) != null)
@@ -89,6 +89,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 					break;
 				case "page":
 					s_device.SendPageFault(ParseNumber(words[1]));
+					break;
+				case "prompt":
+					// The host asks for a prompt; a blocking one is waited for off the input thread.
+					IPromptBox promptBox = s_plugin.CreatePromptBox((PromptType)Enum.Parse(typeof(PromptType), words[1]),
+						words[2], string.Join(" ", words, 3, words.Length - 3), true);
+					ThreadPool.QueueUserWorkItem(delegate { Console.WriteLine("[Host] prompt answered: " + promptBox.Show()); });
 					break;
 				case "menus":
 					PrintMenus();
@@ -173,6 +179,13 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 		{
 			Console.WriteLine("Menus (address, id, title):");
 			PrintMenu(s_plugin.MainIndexTable.RootMenu, 1);
+			foreach (string promptType in Enum.GetNames(typeof(PromptType)))
+			{
+				if (s_plugin.MenuBuildInfoCollection.Contains(promptType) && s_plugin.MenuBuildInfoCollection[promptType].Menu.MemoryObject.IsReserved)
+				{
+					PrintMenu(s_plugin.MenuBuildInfoCollection[promptType].Menu, 1);
+				}
+			}
 		}
 
 		private static void PrintMenu(IMenuBase menu, int level)

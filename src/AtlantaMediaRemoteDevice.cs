@@ -644,7 +644,13 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		#region Prompts
 		internal IPromptBox CreateNotification(string title, string message, bool isInterruptible)
 		{
-			return new PromptBox(this, m_promptManager, PromptType.NonBlocking, PromptSubType.Normal, title, message, 0, isInterruptible, false);
+			return CreatePromptBox(PromptType.NonBlocking, title, message, isInterruptible);
+		}
+
+		/// <summary>A prompt of the plug-in or the host; Show waits for the user's answer when it is blocking.</summary>
+		internal IPromptBox CreatePromptBox(PromptType promptType, string title, string message, bool isInterruptible)
+		{
+			return new PromptBox(this, m_promptManager, promptType, PromptSubType.Normal, title, message, 0, isInterruptible, false);
 		}
 
 		/// <summary>

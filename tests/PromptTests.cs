@@ -21,6 +21,24 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 		}
 
 		[Fact]
+		public void BlockingPromptReturnsTheAnswerChosenOnTheRemote()
+		{
+			using (Remote remote = new Remote())
+			{
+				System.Threading.Tasks.Task<PromptAnswer> answer = System.Threading.Tasks.Task.Run(() =>
+					remote.Plugin.CreatePromptBox(PromptType.Blocking, "Title", "Delete?", false).Show());
+				Remote.WaitFor(() => remote.Plugin.MenuBuildInfoCollection.Contains("Blocking"));
+				IMenuBase prompt = remote.Plugin.MenuBuildInfoCollection["Blocking"].Menu;
+				Remote.WaitFor(() => prompt.MemoryObject.IsReserved);
+				Assert.False(answer.IsCompleted);
+
+				remote.Send("No", prompt.Items[1].MemoryObject.VirtualAddress);
+				Assert.True(answer.Wait(5000));
+				Assert.Equal(PromptAnswer.No, answer.Result);
+			}
+		}
+
+		[Fact]
 		public void PromptAfterShutDownIsCancelled()
 		{
 			Remote remote = new Remote();
