@@ -137,6 +137,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				OnUserPreferencesChanged(this, new UserPreferencesEventArgs(UserPreferences.Contrast));
 				OnUserPreferencesChanged(this, new UserPreferencesEventArgs(UserPreferences.KeypadBacklight));
 				OnUserPreferencesChanged(this, new UserPreferencesEventArgs(UserPreferences.LcdDisplayLightDuration));
+				OnUserPreferencesChanged(this, new UserPreferencesEventArgs(UserPreferences.ArtistView));
 				UserPreferences.Changed += new UserPreferencesEventHandler(OnUserPreferencesChanged);
 
 				// The image goes to the remote as far as its pages go; the rest comes on page faults.
@@ -161,6 +162,10 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			else if (e.Value is LcdDisplayLightDuration)
 			{
 				m_device.BeginSetLcdDisplayLight(Convert.ToByte(e.Value));
+			}
+			else if (e.Value is ArtistView)
+			{
+				ChangeMenuSwitch(MenuSwitch.ArtistView.Id, e.Value.ToString());
 			}
 		}
 
@@ -540,9 +545,31 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			m_physicalMemory.InvalidateDirtyPages();
 		}
 
+		/// <summary>Sets the branch of a menu switch; a built menu is built again with that branch's items.</summary>
 		public void ChangeMenuSwitch(string switchId, string branchId)
 		{
-			Log.Info(string.Format("Menu switch {0} set to {1}", switchId, branchId));
+			lock (m_syncRoot)
+			{
+				MenuSwitch menuSwitch = m_menuSwitches.GetItem(switchId);
+				if (menuSwitch == null)
+				{
+					m_menuSwitches.Add(new MenuSwitch(switchId, branchId));
+					return;
+				}
+				if (menuSwitch.ActiveBranch == branchId)
+				{
+					return;
+				}
+				menuSwitch.ActiveBranch = branchId;
+
+				IMenuBuildInfo menuBuildInfo = m_menuBuildInfoCollection[menuSwitch.ParentMenuId];
+				if (menuBuildInfo != null && menuBuildInfo.Menu.ChildrenAreBuilt)
+				{
+					menuBuildInfo.Menu.DeleteAllChildMenuItems(this);
+					(m_memoryBuilders[menuBuildInfo.Node] as MenuMemoryBuilder).BuildForward(menuBuildInfo.Menu, 1);
+					m_physicalMemory.InvalidateDirtyPages();
+				}
+			}
 		}
 
 		public void ChangeShuffleMode(bool maximizeArtistVariety)

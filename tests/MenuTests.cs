@@ -57,5 +57,30 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				Assert.Throws<PhysicalMemoryException>(() => remote.Device.Receive(100, new byte[] { 0x11, 0x3F }));
 			}
 		}
+
+		[Fact]
+		public void MenuSwitchesBuildOnlyTheirActiveBranch()
+		{
+			using (Remote remote = new Remote())
+			{
+				System.Func<string, string[]> ids = menuId => remote.Plugin.MenuBuildInfoCollection[menuId].Menu.Items.OfType<IMenuItem>().Select(item => item.Id).ToArray();
+				remote.Device.SendOpenSelectedFailed(remote.Address("MyMusic"));
+				remote.Device.SendOpenSelectedFailed(remote.Address("DJList"));
+				Assert.Contains("Artists", ids("MyMusic"));
+				Assert.DoesNotContain("ArtistsBySongs", ids("MyMusic"));
+				Assert.Contains("DJListPlay", ids("DJList"));
+				Assert.DoesNotContain("DJListNowPlaying", ids("DJList"));
+
+				remote.Device.SendOpenSelectedFailed(remote.Address("Settings"));
+				remote.Device.SendOpenSelectedFailed(remote.Address("ArtistView"));
+				remote.Send("ChangeArtistView", remote.Address("ViewBySongs"));
+				Remote.WaitFor(() => ids("MyMusic").Contains("ArtistsBySongs") && !ids("MyMusic").Contains("Artists"));
+				remote.Send("ChangeArtistView", remote.Address("ViewByAlbums"));
+				Remote.WaitFor(() => ids("MyMusic").Contains("Artists"));
+
+				remote.Send("ReplaceDJListWithAllTracksAndPlay", remote.Address("NowPlaying"));
+				Remote.WaitFor(() => ids("DJList").Contains("DJListNowPlaying") && !ids("DJList").Contains("DJListPlay"));
+			}
+		}
 	}
 }

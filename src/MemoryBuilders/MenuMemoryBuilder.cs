@@ -117,8 +117,26 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 
 		private void BuildChildren(IMenuBase menu, int menuDepth, int nbMenuLevelsToBuild, bool cancelable, bool buildStaticOnly)
 		{
+			// A switch of the menu starts on the branch marked current; only its active branch's items are built.
 			foreach (XmlNode childNode in menu.Node.SelectNodes(Constants.Xml.XPath.Children))
 			{
+				string[] groupBranch = new XmlNodeHandle(childNode.Attributes[Constants.Xml.Attributes.SwitchBranch]).GetString().Split('.');
+				if (groupBranch.Length == 2 && new XmlNodeHandle(childNode.Attributes[Constants.Xml.Attributes.Current]).GetString() == "true" &&
+					!m_mediaRemoteObjects.MenuSwitches.Contains(MenuSwitch.BuildKey(menu.Id, groupBranch[0])))
+				{
+					m_mediaRemoteObjects.MenuSwitches.Add(new MenuSwitch(MenuSwitch.BuildKey(menu.Id, groupBranch[0]), groupBranch[1]));
+				}
+			}
+
+			foreach (XmlNode childNode in menu.Node.SelectNodes(Constants.Xml.XPath.Children))
+			{
+				string[] groupBranch = new XmlNodeHandle(childNode.Attributes[Constants.Xml.Attributes.SwitchBranch]).GetString().Split('.');
+				MenuSwitch menuSwitch = groupBranch.Length == 2 ? m_mediaRemoteObjects.MenuSwitches.GetItem(MenuSwitch.BuildKey(menu.Id, groupBranch[0])) : null;
+				if (menuSwitch != null && menuSwitch.ActiveBranch != groupBranch[1])
+				{
+					continue;
+				}
+
 				MenuMemoryBuilder builder = MemoryBuilders[childNode] as MenuMemoryBuilder;
 				XmlNode sourceNode = childNode.SelectSingleNode(Constants.Xml.Elements.Source);
 
