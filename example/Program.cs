@@ -40,7 +40,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 			PrintImage();
 			PrintCommands();
 			PrintMenus();
-			Console.WriteLine("Type packets \"<event> <hex bytes>\" (23 = SendEvent, 21 = PageFault), or cmd <name> <address>, open <address>, page <base>, prompt <type> <title> <message>, menus, status, quit.");
+			Console.WriteLine("Type packets \"<event> <hex bytes>\" (23 = SendEvent, 21 = PageFault), or cmd <name> <address>, open <address>, page <base>, prompt <type> <title> <message>, tick <seconds>, menus, status, quit.");
 
 			string line;
 			while ((line = Console.ReadLine()) != null)
@@ -95,6 +95,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 					IPromptBox promptBox = s_plugin.CreatePromptBox((PromptType)Enum.Parse(typeof(PromptType), words[1]),
 						words[2], string.Join(" ", words, 3, words.Length - 3), true);
 					ThreadPool.QueueUserWorkItem(delegate { Console.WriteLine("[Host] prompt answered: " + promptBox.Show()); });
+					break;
+				case "tick":
+					s_player.Tick(ParseNumber(words[1]));
 					break;
 				case "menus":
 					PrintMenus();

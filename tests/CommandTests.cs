@@ -24,6 +24,21 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 		}
 
 		[Fact]
+		public void PlayerProgressReachesTheRemoteAndAFinishedTrackGoesOn()
+		{
+			using (Remote remote = new Remote())
+			{
+				remote.Send("ReplaceDJListWithAllTracksAndPlay", remote.Address("NowPlaying"));
+				Remote.WaitFor(() => remote.Player.Status == StreamingStatus.Playing);
+				remote.Player.Tick(10);
+				Remote.WaitFor(() => remote.Device.SentEvents.Any(sent => sent.Token == AtlantaMediaRemoteDevice.StreamingProgressEventToken && sent.Data[1] == 10));
+
+				remote.Player.Tick(3600);
+				Remote.WaitFor(() => remote.Player.Status == StreamingStatus.Playing && remote.Player.CurrentTrack == remote.Player.Tracks[1]);
+			}
+		}
+
+		[Fact]
 		public void VolumeCommandsChangeTheVolumeAndTheRemoteFollows()
 		{
 			using (Remote remote = new Remote())

@@ -63,7 +63,13 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 		{
 			using (Remote remote = new Remote())
 			{
-				System.Func<string, string[]> ids = menuId => remote.Plugin.MenuBuildInfoCollection[menuId].Menu.Items.OfType<IMenuItem>().Select(item => item.Id).ToArray();
+				System.Func<string, string[]> ids = menuId =>
+				{
+					lock (remote.Plugin.SyncRoot)
+					{
+						return remote.Plugin.MenuBuildInfoCollection[menuId].Menu.Items.OfType<IMenuItem>().Select(item => item.Id).ToArray();
+					}
+				};
 				remote.Device.SendOpenSelectedFailed(remote.Address("MyMusic"));
 				remote.Device.SendOpenSelectedFailed(remote.Address("DJList"));
 				Assert.Contains("Artists", ids("MyMusic"));
