@@ -172,6 +172,14 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		/// <summary>Undoes Start: the commands stop, waiting prompts are cancelled and the remote's pages are dropped.</summary>
 		public void ShutDown()
 		{
+			MediaRemoteCommandManager commandManager = m_commandManager;
+			if (commandManager == null)
+			{
+				return;
+			}
+			// Waited for outside the lock: the running command may need it to finish.
+			commandManager.ShutDown();
+
 			lock (m_syncRoot)
 			{
 				if (m_commandManager == null)
@@ -180,7 +188,6 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				}
 
 				UserPreferences.Changed -= new UserPreferencesEventHandler(OnUserPreferencesChanged);
-				m_commandManager.ShutDown();
 				m_commandManager.Dispose();
 				m_promptManager.ShutDown();
 				m_actionHandler.Dispose();
