@@ -319,13 +319,18 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 
 		#region IVirtualMemoryControl
 		/// <summary>
-		/// Chooses the page that the user needs least: not the index table's, not one of the
-		/// current item's ancestors or of the items around it, and of the highest priority value
-		/// (the deepest menus). Null leaves the choice to the memory manager.
+		/// Chooses the page that the user needs least: not the index table's, not one of the items
+		/// shown in the current menu, of its ancestors or of the items around it, and of the
+		/// highest priority value (the deepest menus). Null leaves the choice to the memory manager.
 		/// </summary>
 		public IMemoryPage GetPageToOverwrite()
 		{
 			Set neededPages = new Set();
+			if (m_currentMenu != null)
+			{
+				// The items shown around the menu's selected item.
+				neededPages.Add(m_pagePredictor.GetDescendantsMenuItemMemoryPages(m_currentMenu, 1));
+			}
 			IMenuItem menuItem = m_currentMenu as IMenuItem;
 			if (menuItem != null)
 			{
@@ -401,6 +406,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		{
 			lock (m_syncRoot)
 			{
+				// The user is in the selected item's menu, on that item.
+				m_currentMenu = menuItem.Parent;
+				(m_currentMenu.MemoryObject as MemoryObjects.IMenuItemCollectionMemoryObject).SelectedChildItem = menuItem;
 				m_navigationManager.Add(new NavigationPoint(menuItem, wheelSpeed));
 				if (m_fastTransition != null && (!m_navigationManager.IsScrollingFast || m_navigationManager.DirectionIsTransversal ||
 					m_fastTransition.ScrollingDirection != m_navigationManager.ScrollingDirection))

@@ -60,8 +60,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				remote.Device.SendOpenSelectedFailed(remote.Address("Settings"));
 				remote.Device.SendOpenSelectedFailed(remote.Address("Contrast"));
 				remote.Send("ChangeContrast", remote.Address("High"));
-				Remote.WaitFor(() => remote.Device.Contrast == (byte)Contrast.High);
-				Assert.True(remote.Plugin.MenuBuildInfoCollection["High"].Menu.Checked);
+				Remote.WaitFor(() => remote.Device.Contrast == (byte)Contrast.High && remote.Plugin.MenuBuildInfoCollection["High"].Menu.Checked);
 			}
 			Assert.Equal(Contrast.High, UserPreferences.Contrast);
 		}

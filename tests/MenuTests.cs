@@ -88,5 +88,29 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				Remote.WaitFor(() => ids("DJList").Contains("DJListNowPlaying") && !ids("DJList").Contains("DJListPlay"));
 			}
 		}
+
+		[Fact]
+		public void PagePredictorOverwritesNeitherTheIndexTableNorTheShownItems()
+		{
+			using (Remote remote = new Remote())
+			{
+				remote.Device.SendOpenSelectedFailed(remote.Address("Settings"));
+				remote.Device.SendOpenSelectedFailed(remote.Address("Contrast"));
+				remote.Device.SendOpenSelectedFailed(remote.Address("MyMusic"));
+				remote.Device.SendOpenSelectedFailed(remote.Address("Tracks"));
+				remote.Select(remote.Plugin.MenuBuildInfoCollection["High"].Menu as IMenuItem, 0);
+				lock (remote.Plugin.SyncRoot)
+				{
+					foreach (Calbelia.StreamPoint.Vmm.IMemoryPage loaded in remote.Plugin.VirtualMemoryManager.Pages)
+					{
+						remote.Plugin.VirtualMemoryManager.ProcessPageFault(loaded.VirtualBaseAddress);
+					}
+					Calbelia.StreamPoint.Vmm.IMemoryPage page = remote.Plugin.GetPageToOverwrite();
+					// Not a page of the Contrast choices shown, though they are as deep as the tracks out of sight.
+					Assert.DoesNotContain(page.VirtualBaseAddress, remote.Plugin.MenuBuildInfoCollection["Contrast"].Menu.Items.OfType<IMenuItem>().Select(item => item.MemoryObject.VirtualAddress >> 8));
+					Assert.NotEqual(0, page.VirtualBaseAddress);
+				}
+			}
+		}
 	}
 }
