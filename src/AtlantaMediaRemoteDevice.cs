@@ -580,11 +580,17 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				IMenuBuildInfo menuBuildInfo = m_menuBuildInfoCollection[menuSwitch.ParentMenuId];
 				if (menuBuildInfo != null && menuBuildInfo.Menu.ChildrenAreBuilt)
 				{
-					menuBuildInfo.Menu.DeleteAllChildMenuItems(this);
-					(m_memoryBuilders[menuBuildInfo.Node] as MenuMemoryBuilder).BuildForward(menuBuildInfo.Menu, 1);
-					m_physicalMemory.InvalidateDirtyPages();
+					RebuildChildren(menuBuildInfo);
 				}
 			}
+		}
+
+		/// <summary>Builds a menu's items again from its node, and sends the changed pages.</summary>
+		private void RebuildChildren(IMenuBuildInfo menuBuildInfo)
+		{
+			menuBuildInfo.Menu.DeleteAllChildMenuItems(this);
+			(m_memoryBuilders[menuBuildInfo.Node] as MenuMemoryBuilder).BuildForward(menuBuildInfo.Menu, 1);
+			m_physicalMemory.InvalidateDirtyPages();
 		}
 
 		public void ChangeShuffleMode(bool maximizeArtistVariety)
@@ -635,11 +641,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		{
 			lock (m_syncRoot)
 			{
-				IMenuBuildInfo menuBuildInfo = m_menuBuildInfoCollection[MenuBase.Ids.DJList];
-				IMenuBase menu = menuBuildInfo.Menu;
-				menu.DeleteAllChildMenuItems(this);
-				(m_memoryBuilders[menuBuildInfo.Node] as MenuMemoryBuilder).BuildForward(menu, 1);
-				m_physicalMemory.InvalidateDirtyPages();
+				RebuildChildren(m_menuBuildInfoCollection[MenuBase.Ids.DJList]);
 			}
 		}
 

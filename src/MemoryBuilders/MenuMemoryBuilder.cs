@@ -118,21 +118,22 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 		private void BuildChildren(IMenuBase menu, int menuDepth, int nbMenuLevelsToBuild, bool cancelable, bool buildStaticOnly)
 		{
 			// A switch of the menu starts on the branch marked current; only its active branch's items are built.
+			string branch;
 			foreach (XmlNode childNode in menu.Node.SelectNodes(Constants.Xml.XPath.Children))
 			{
-				string[] groupBranch = new XmlNodeHandle(childNode.Attributes[Constants.Xml.Attributes.SwitchBranch]).GetString().Split('.');
-				if (groupBranch.Length == 2 && new XmlNodeHandle(childNode.Attributes[Constants.Xml.Attributes.Current]).GetString() == "true" &&
-					!m_mediaRemoteObjects.MenuSwitches.Contains(MenuSwitch.BuildKey(menu.Id, groupBranch[0])))
+				string switchKey = SwitchKey(menu, childNode, out branch);
+				if (switchKey != null && new XmlNodeHandle(childNode.Attributes[Constants.Xml.Attributes.Current]).GetString() == "true" &&
+					!m_mediaRemoteObjects.MenuSwitches.Contains(switchKey))
 				{
-					m_mediaRemoteObjects.MenuSwitches.Add(new MenuSwitch(MenuSwitch.BuildKey(menu.Id, groupBranch[0]), groupBranch[1]));
+					m_mediaRemoteObjects.MenuSwitches.Add(new MenuSwitch(switchKey, branch));
 				}
 			}
 
 			foreach (XmlNode childNode in menu.Node.SelectNodes(Constants.Xml.XPath.Children))
 			{
-				string[] groupBranch = new XmlNodeHandle(childNode.Attributes[Constants.Xml.Attributes.SwitchBranch]).GetString().Split('.');
-				MenuSwitch menuSwitch = groupBranch.Length == 2 ? m_mediaRemoteObjects.MenuSwitches.GetItem(MenuSwitch.BuildKey(menu.Id, groupBranch[0])) : null;
-				if (menuSwitch != null && menuSwitch.ActiveBranch != groupBranch[1])
+				string switchKey = SwitchKey(menu, childNode, out branch);
+				MenuSwitch menuSwitch = switchKey == null ? null : m_mediaRemoteObjects.MenuSwitches.GetItem(switchKey);
+				if (menuSwitch != null && menuSwitch.ActiveBranch != branch)
 				{
 					continue;
 				}
@@ -170,6 +171,17 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 			}
 
 			menu.ChildrenAreBuilt = true;
+		}
+
+		/// <summary>
+		/// The key of the menu's switch that a child node's switchBranch ("group.branch") names, and
+		/// its branch; null when it names none.
+		/// </summary>
+		private static string SwitchKey(IMenuBase menu, XmlNode childNode, out string branch)
+		{
+			string[] groupBranch = new XmlNodeHandle(childNode.Attributes[Constants.Xml.Attributes.SwitchBranch]).GetString().Split('.');
+			branch = groupBranch.Length == 2 ? groupBranch[1] : null;
+			return branch == null ? null : MenuSwitch.BuildKey(menu.Id, groupBranch[0]);
 		}
 
 		/// <summary>
