@@ -194,7 +194,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				m_volume.Dispose();
 				EventReceiver.Close(this);
 				m_mainIndexTable.MemoryObject.Free();
-				m_device.BeginInvalidateAllPhysicalPages();
+				m_physicalMemory.InvalidateAllPages();
 				if (m_physicalMemoryChecker != null)
 				{
 					m_physicalMemoryChecker.Dispose();
@@ -477,7 +477,14 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 
 		public void OpenItem(int virtualAddress)
 		{
-			m_device.BeginSendEvent(OpenMenuEventToken, new byte[] { (byte)(virtualAddress >> 16), (byte)(virtualAddress >> 8), (byte)virtualAddress });
+			lock (m_syncRoot)
+			{
+				// Once shut down the remote holds no page: a prompt that ends then opens nothing.
+				if (m_commandManager != null)
+				{
+					m_device.BeginSendEvent(OpenMenuEventToken, new byte[] { (byte)(virtualAddress >> 16), (byte)(virtualAddress >> 8), (byte)virtualAddress });
+				}
+			}
 		}
 
 		/// <summary>Opens the first item of the current menu's first fast-scrolling group, or stays.</summary>
@@ -593,9 +600,10 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			m_physicalMemory.InvalidateDirtyPages();
 		}
 
+		/// <summary>Checks, in the Shuffle Mode menu, the item of the player's shuffle mode.</summary>
 		public void ChangeShuffleMode(bool maximizeArtistVariety)
 		{
-			m_mediaPlayer.ShuffleMaximizeArtistVariety = maximizeArtistVariety;
+			UpdateMenuCheckMarks(MenuBase.Ids.ShuffleMode, maximizeArtistVariety ? "ArtistVariety" : "Random", Constants.Icons.Lozenge);
 		}
 		#endregion
 

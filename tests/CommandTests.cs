@@ -66,6 +66,20 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 		}
 
 		[Fact]
+		public void ShuffleModeMovesTheCheckMarkOnTheRemote()
+		{
+			using (Remote remote = new Remote())
+			{
+				remote.Device.SendOpenSelectedFailed(remote.Address("Settings"));
+				remote.Device.SendOpenSelectedFailed(remote.Address("ShuffleMode"));
+				remote.Send("ChangeShuffleMode", remote.Address("ArtistVariety"));
+				Remote.WaitFor(() => remote.Plugin.MenuBuildInfoCollection["ArtistVariety"].Menu.Checked &&
+					!remote.Plugin.MenuBuildInfoCollection["Random"].Menu.Checked);
+				Assert.True(remote.Player.ShuffleMaximizeArtistVariety);
+			}
+		}
+
+		[Fact]
 		public void UnknownAddressOrCommandCodeIsIgnored()
 		{
 			using (Remote remote = new Remote())

@@ -39,6 +39,21 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 		}
 
 		[Fact]
+		public void ShutDownWithAPromptShownSendsNothingAfterDroppingThePages()
+		{
+			Remote remote = new Remote();
+			System.Threading.Tasks.Task<PromptAnswer> answer = System.Threading.Tasks.Task.Run(() =>
+				remote.Plugin.CreatePromptBox(PromptType.Blocking, "Title", "Delete?", false).Show());
+			Remote.WaitFor(() => remote.Plugin.MenuBuildInfoCollection.Contains("Blocking") &&
+				remote.Plugin.MenuBuildInfoCollection["Blocking"].Menu.MemoryObject.IsReserved);
+
+			remote.Dispose();
+			Assert.True(answer.Wait(5000));
+			Assert.Equal(PromptAnswer.Exit, answer.Result);
+			Assert.Equal("invalidate all pages", remote.Device.Calls[remote.Device.Calls.Length - 1]);
+		}
+
+		[Fact]
 		public void PromptAfterShutDownIsCancelled()
 		{
 			Remote remote = new Remote();
