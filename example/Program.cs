@@ -15,6 +15,7 @@ using Calbelia.StreamPoint.IO.Atlanta;
 using Calbelia.StreamPoint.Media;
 using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;
 using Calbelia.StreamPoint.Vmm;
+using Calbelia.StreamPoint.Vmm.Monitoring;
 
 namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 {
@@ -26,6 +27,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 		private static StandInSoundController s_sound;
 		private static StandInMediaPlayer s_player;
 		private static AtlantaMediaRemoteDevice s_plugin;
+		private static MemoryMonitor s_monitor;
 
 		private static int Main()
 		{
@@ -36,11 +38,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 			s_player = new StandInMediaPlayer(1);
 			s_plugin = new AtlantaMediaRemoteDevice(new StandInStreamPoint(library, s_sound), s_device, library, s_player, s_sound);
 			s_plugin.Start();
+			s_monitor = new MemoryMonitor(s_plugin, Console.Out);
 
 			PrintImage();
 			PrintCommands();
 			PrintMenus();
-			Console.WriteLine("Type packets \"<event> <hex bytes>\" (23 = SendEvent, 21 = PageFault), or cmd <name> <address>, open <address>, page <base>, prompt <type> <title> <message>, tick <seconds>, menus, status, quit.");
+			Console.WriteLine("Type packets \"<event> <hex bytes>\" (23 = SendEvent, 21 = PageFault), or cmd <name> <address>, open <address>, page <base>, prompt <type> <title> <message>, tick <seconds>, monitor <address or map> [<action> [<value>]], menus, status, quit.");
 
 			string line;
 			while ((line = Console.ReadLine()) != null)
@@ -99,6 +102,22 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 				case "tick":
 					s_player.Tick(ParseNumber(words[1]));
 					break;
+				case "monitor":
+					// The memory monitor shows the object at a virtual address, or a character map by its id, or runs its action.
+					object node = FindMonitorNode(words[1]);
+					if (node == null)
+					{
+						Console.WriteLine("no memory object at " + words[1]);
+					}
+					else if (words.Length == 2)
+					{
+						s_monitor.Show(node);
+					}
+					else
+					{
+						s_monitor.Run(node, words[2], words.Length > 3 ? words[3] : null);
+					}
+					break;
 				case "menus":
 					PrintMenus();
 					break;
@@ -121,6 +140,21 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Example
 		{
 			return text.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
 				? int.Parse(text.Substring(2), NumberStyles.HexNumber) : int.Parse(text);
+		}
+
+		private static object FindMonitorNode(string addressOrId)
+		{
+			if (!addressOrId.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+			{
+				ICharacterMapResource map = s_plugin.CharacterMaps[addressOrId];
+				return map == null ? null : map.MemoryObject;
+			}
+			int address = ParseNumber(addressOrId);
+			lock (s_plugin.SyncRoot)
+			{
+				IMemoryPage page = s_plugin.VirtualMemoryManager.GetPage(address >> 8);
+				return page == null ? null : page.MemoryBlocks.GetFromOffset(address & 0xFF);
+			}
 		}
 
 		private static byte[] FindCommand(string name)

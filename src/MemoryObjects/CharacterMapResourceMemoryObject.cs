@@ -130,6 +130,32 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
         {
             get { return CharacterMapResource.Id; }
         }
+
+        /// <summary>Monitor action: writes the payload as the firmware's font_big.h.</summary>
+        private void ExportBigCharacterMap(string path)
+        {
+            Export(path, "font_big");
+        }
+
+        /// <summary>Monitor action: writes the payload as the firmware's font_small.h.</summary>
+        private void ExportSmallCharacterMap(string path)
+        {
+            Export(path, "font_small");
+        }
+
+        /// <summary>Writes the payload as a C header holding one byte array of that name.</summary>
+        private void Export(string path, string arrayName)
+        {
+            System.Text.StringBuilder header = new System.Text.StringBuilder();
+            header.AppendFormat("/* {0}.h: character map {1}, {2} bytes */\n", arrayName, Id, Payload.Length);
+            header.AppendFormat("const unsigned char {0}[{1}] = {{", arrayName, Payload.Length);
+            for (int i = 0; i < Payload.Length; i++)
+            {
+                header.Append(i % 16 == 0 ? "\n\t" : " ").AppendFormat("0x{0:X2},", Payload[i]);
+            }
+            header.Append("\n};\n");
+            System.IO.File.WriteAllText(path, header.ToString());
+        }
         #endregion monitor
 	}
 }

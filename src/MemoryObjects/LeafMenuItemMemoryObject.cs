@@ -19,6 +19,8 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 	using Calbelia.StreamPoint.MediaRemote.Resources;
 	using Calbelia.StreamPoint.MediaRemote.Atlanta.SearchResources;
 	using Calbelia.Diagnostics.Log;
+	using Calbelia.StreamPoint.IO;
+	using Calbelia.StreamPoint.IO.Atlanta;
 
 	/// <summary>
 	///		Provides a memory object type designed to be mapped on leaf menu
@@ -739,6 +741,26 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 		public bool Checked
 		{
 			get { return this.MenuComponent.Checked; }
+		}
+
+		/// <summary>
+		///		Monitor action: the remote does an action of the Actions
+		/// dictionary on this item, as if the user had done it. An action that
+		/// sends a command to the PC takes the path of the remote's command
+		/// packet; the remote's own actions never reach the PC.
+		/// </summary>
+		private void SimulateUserAction(AtlantaMediaRemoteDevice mediaRemote, string actionName)
+		{
+			byte[] action = (mediaRemote.Dictionaries[Constants.Dictionaries.Actions] as INameByteArrayCollection)[actionName];
+			if (action == null || action.Length != 2)
+			{
+				throw new ArgumentException(string.Format("'{0}' is not an action that the remote sends to the PC", actionName));
+			}
+			int virtualAddress = this.VirtualAddress;
+			EventReceiver.Get(mediaRemote.AtlantaMediaRemote).Raise((int)IAtlantaMediaRemoteEvents.SendEvent,
+				new EventReceivedArgs((int)IAtlantaMediaRemoteEvents.SendEvent, new byte[] {
+					(byte)SendEventToken.PcCommandToForeground, action[1],
+					(byte)(virtualAddress >> 16), (byte)(virtualAddress >> 8), (byte)virtualAddress }));
 		}
 
 		/// <summary>

@@ -16,6 +16,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 	using Calbelia.StreamPoint.MediaPlayer.Core;
 	using Calbelia.StreamPoint.Vmm;
 	using Calbelia.StreamPoint.MediaRemote.Atlanta.Menu;
+	using Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders;
 	using Calbelia.StreamPoint.Vmm.Lm;
 	using Calbelia.Diagnostics.Log;
 	using Calbelia.StreamPoint.MediaRemote.Resources;
@@ -573,6 +574,52 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 
 				return items.ToArray(typeof(IMenuMemoryObject)) as IMenuMemoryObject[];
 			}
+		}
+
+		/// <summary>
+		///		Monitor action: builds the menu's items one level down with the
+		/// builder its node names, as an open that failed does, and sends the
+		/// changed pages.
+		/// </summary>
+		private void BuildForward(AtlantaMediaRemoteDevice mediaRemote)
+		{
+			lock (mediaRemote.SyncRoot)
+			{
+				if (!this.MenuComponent.IsParent)
+				{
+					(mediaRemote.MemoryBuilders[this.MenuComponent.Node] as MenuMemoryBuilder).BuildForward(this.MenuComponent, 1);
+					mediaRemote.PhysicalMemoryManager.InvalidateDirtyPages();
+				}
+			}
+		}
+
+		/// <summary>
+		///		Monitor action: removes the built items from memory and sends the
+		/// changed pages.
+		/// </summary>
+		private void DeleteAllChildMenuItems(AtlantaMediaRemoteDevice mediaRemote)
+		{
+			lock (mediaRemote.SyncRoot)
+			{
+				this.MenuComponent.DeleteAllChildMenuItems(mediaRemote);
+				mediaRemote.PhysicalMemoryManager.InvalidateDirtyPages();
+			}
+		}
+
+		/// <summary>
+		///		Monitor action: reads back from the remote the selected row
+		/// offset byte, in the physical page that holds it, beside the PC's.
+		/// </summary>
+		private string ReadSelectedRowOffsetInPhysicalMemory(AtlantaMediaRemoteDevice mediaRemote)
+		{
+			int virtualAddress = this.SelectedRowOffsetVirtualAddress;
+			IMemoryPage page = mediaRemote.PhysicalMemoryManager.FindPage(virtualAddress >> 8);
+			if (page == null)
+			{
+				return string.Format("Selected row offset: page 0x{0:X04} is not in the remote, PC {1}", virtualAddress >> 8, this.SelectedRowOffset);
+			}
+			byte[] remoteByte = mediaRemote.AtlantaMediaRemote.ReadData(page.PhysicalBaseAddress, virtualAddress & 0xFF, 1);
+			return string.Format("Selected row offset: remote {0}, PC {1}", remoteByte[0], this.SelectedRowOffset);
 		}
 
 		/// <summary>

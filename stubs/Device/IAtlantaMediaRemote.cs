@@ -2,13 +2,16 @@
 namespace Calbelia.StreamPoint.IO
 {
 	/// <summary>
-	/// The PC-side handle of an Atlanta media remote. Every call queues one packet to the remote and
-	/// returns at once.
+	/// The PC-side handle of an Atlanta media remote. Every Begin call queues one packet to the remote
+	/// and returns at once.
 	/// </summary>
 	public interface IAtlantaMediaRemote
 	{
 		/// <summary>Writes <paramref name="data"/> at <paramref name="offset"/> of a physical page.</summary>
 		void BeginWriteData(int physicalBaseAddress, int offset, byte[] data);
+
+		/// <summary>Reads <paramref name="length"/> bytes at <paramref name="offset"/> of a physical page, and waits for them.</summary>
+		byte[] ReadData(int physicalBaseAddress, int offset, int length);
 
 		/// <summary>Maps a written physical page to a virtual base address (page number).</summary>
 		void BeginValidatePhysicalPage(int physicalBaseAddress, int virtualBaseAddress);

@@ -220,6 +220,17 @@ namespace Calbelia.StreamPoint.IO.Atlanta
 			ReportPagePacket(token, packet);
 		}
 
+		public byte[] ReadData(int physicalBaseAddress, int offset, int length)
+		{
+			lock (m_syncRoot)
+			{
+				byte[] data = new byte[length];
+				Array.Copy(m_pages[physicalBaseAddress], offset, data, 0, length);
+				Record(string.Format("read page 0x{0:X02} offset 0x{1:X02} length {2}", physicalBaseAddress, offset, length));
+				return data;
+			}
+		}
+
 		public void BeginValidatePhysicalPage(int physicalBaseAddress, int virtualBaseAddress)
 		{
 			lock (m_syncRoot)
