@@ -14,12 +14,5 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		/// returns at once.
 		/// </summary>
 		PromptAnswer Show();
-
-		/// <summary>Ends the prompt if it is displayed; the parent menu is reopened.</summary>
-		void ClosePromptIfDisplayed();
-
-		/// <summary>Ends the prompt if it is displayed.</summary>
-		/// <param name="dontGoBackToNavigationMenu">True keeps the parent menu from being reopened.</param>
-		void ClosePromptIfDisplayed(bool dontGoBackToNavigationMenu);
 	}
 }

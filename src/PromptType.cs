@@ -18,9 +18,6 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 	/// </summary>
 	public enum PromptSubType
 	{
-		Normal,
-		Urgent,
-		Error,
-		Recording
+		Normal
 	}
 }

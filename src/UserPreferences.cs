@@ -1,5 +1,5 @@
 /*
- * Keeps the user's device timeouts, contrast and shuffle mode and My Music menu choices in a current-user profile, stored as
+ * Keeps the user's device timeouts, contrast and My Music menu choices in a current-user profile, stored as
  * enum member names under the "Device" section and the "Menu\MyMusic" section. Each getter asks
  * the profile for the text, passing the default's name as the fallback, and parses it back into
  * the enum; any exception during the read or the parse yields the default instead. Each setter
@@ -35,8 +35,6 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                     public const string SleepTimeout = "SleepTimeout";
 
                     public const string Contrast = "Contrast";
-
-                    public const string ShuffleMaximizeArtistVariety = "ShuffleMaximizeArtistVariety";
                 }
 
                 public class Default
@@ -291,36 +289,6 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                     {
                         m_settings.SetValue(Constants.DeviceSettings.Section, Constants.DeviceSettings.Entry.Contrast, value.ToString());
                         RaisePreferencesChanged(m_settings, new UserPreferencesEventArgs(value));
-                    }
-                }
-            }
-		}
-
-		/// <summary>
-		/// Shuffle mode: true when shuffling maximizes artist variety. Stored as True/False, false
-		/// when missing or unreadable. Not an enum, so no Changed event is raised.
-		/// </summary>
-		public static bool ShuffleMaximizeArtistVariety
-		{
-			get
-            {
-                try
-                {
-                    return bool.Parse(m_settings.GetValue(Constants.DeviceSettings.Section, Constants.DeviceSettings.Entry.ShuffleMaximizeArtistVariety, bool.FalseString));
-                }
-                catch
-                {
-                    return false;
-                }
-            }
-
-			set
-            {
-                if ( ShuffleMaximizeArtistVariety != value )
-                {
-                    lock ( m_settings )
-                    {
-                        m_settings.SetValue(Constants.DeviceSettings.Section, Constants.DeviceSettings.Entry.ShuffleMaximizeArtistVariety, value.ToString());
                     }
                 }
             }

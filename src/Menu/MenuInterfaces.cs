@@ -55,14 +55,10 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		XmlNode Node { get; set; }
 		/// <summary>Query of the menu, if any.</summary>
 		Query Query { get; set; }
-		/// <summary>Shortcut text.</summary>
-		string Shortcut { get; set; }
 		/// <summary>Root of the tree.</summary>
 		IRootMenu Root { get; }
 		/// <summary>Level in the tree, 0 for the root.</summary>
 		int Level { get; }
-		/// <summary>Tells whether this menu is an ancestor of the item.</summary>
-		bool IsAncestorOf(IMenuItem menuItem);
 		/// <summary>Frees and removes all children.</summary>
 		void DeleteAllChildMenuItems(IMediaRemoteObjects mediaRemoteObjects);
 	}
@@ -112,67 +108,32 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 	{
 		int Count { get; }
 		IMenuItem this[int index] { get; }
-		IMenuItem[] ToArray();
 		bool Contains(IMenuItem menuItem);
 		int IndexOf(IMenuItem menuItem);
 		/// <summary>Appends the item and makes the owner its parent.</summary>
 		int Add(IMenuItem menuItem);
-		void AddRange(IMenuItem[] menuItems);
-		void Insert(int index, IMenuItem menuItem);
-		void Remove(IMenuItem menuItem);
-		void RemoveAt(int index);
 		void Clear();
 	}
 
 	/// <summary>Ordered list of root menus.</summary>
 	public interface IRootMenuCollection : IEnumerable
 	{
-		int Count { get; }
 		IRootMenu this[int index] { get; }
-		IRootMenu[] ToArray();
-		bool Contains(IRootMenu rootMenu);
-		int IndexOf(IRootMenu rootMenu);
 		int Add(IRootMenu rootMenu);
-		void AddRange(IRootMenu[] rootMenus);
-		void Insert(int index, IRootMenu rootMenu);
-		void Remove(IRootMenu rootMenu);
-		void RemoveAt(int index);
 		void Clear();
 	}
 
 	/// <summary>An on/off switch of a menu.</summary>
 	public interface IMenuSwitch
 	{
-		/// <summary>Unique key of the switch.</summary>
-		string Key { get; }
-		/// <summary>Id of the menu holding the switch.</summary>
-		string ParentMenuId { get; }
-		/// <summary>Current value (active branch).</summary>
-		string Current { get; }
-		/// <summary>On/off state.</summary>
-		bool Enabled { get; }
-		/// <summary>State as text.</summary>
-		string Status { get; set; }
-		/// <summary>Text shown when enabled.</summary>
-		Calbelia.StreamPoint.Vmm.IMemoryObject EnabledString { get; set; }
-		/// <summary>Text shown when disabled.</summary>
-		Calbelia.StreamPoint.Vmm.IMemoryObject DisabledString { get; set; }
-		/// <summary>Flips Enabled.</summary>
-		void Toggle();
 	}
 
 	/// <summary>Menu switches by key.</summary>
 	public interface IMenuSwitchList : IEnumerable
 	{
-		int Count { get; }
-		bool Contains(MenuSwitch menuSwitch);
 		bool Contains(string id);
-		/// <summary>Switches of the given menu.</summary>
-		IMenuSwitchList GetItems(string menuId);
 		/// <summary>Switch with the key, or null.</summary>
 		MenuSwitch GetItem(string id);
 		void Add(MenuSwitch menuSwitch);
-		void Remove(MenuSwitch menuSwitch);
-		void Clear();
 	}
 }

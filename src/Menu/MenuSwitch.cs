@@ -40,7 +40,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		#region Properties
 
 		/// <summary>
-		/// <see cref="IMenuSwitch.Current"/>
+		/// Current value (active branch).
 		/// </summary>
 		public string Current
 		{
@@ -48,7 +48,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// <see cref="IMenuSwitch.Enabled"/>
+		/// On/off state.
 		/// </summary>
 		public bool Enabled
 		{
@@ -69,7 +69,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// <see cref="IMenuSwitch.EnabledString"/>
+		/// Text shown when enabled.
 		/// </summary>
 		public IMemoryObject EnabledString
 		{
@@ -78,7 +78,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// <see cref="IMenuSwitch.DisabledString"/>
+		/// Text shown when disabled.
 		/// </summary>
 		public IMemoryObject DisabledString
 		{
@@ -87,7 +87,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// <see cref="IMenuSwitch.Toggle"/>
+		/// Flips <see cref="Enabled"/>.
 		/// </summary>
 		public void Toggle()
 		{

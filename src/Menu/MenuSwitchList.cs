@@ -41,7 +41,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// <see cref="IMenuSwitchList.Count"/>.
+		/// Number of switches in the list.
 		/// </summary>
 		public int Count
 		{
@@ -52,7 +52,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// <see cref="IMenuSwitchList.Contains"/>.
+		/// Tells whether the list holds a switch with the switch's key.
 		/// </summary>
 		public bool Contains(MenuSwitch menuSwitch)
 		{
@@ -68,7 +68,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 		
 		/// <summary>
-		/// <see cref="IMenuSwitchList.GetItems"/>
+		/// Switches of the given menu.
 		/// </summary>
 		public IMenuSwitchList GetItems(string menuId)
 		{
@@ -107,7 +107,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// <see cref="IMenuSwitchList.Remove"/>.
+		/// Removes the switch stored under the switch's key.
 		/// </summary>
 		public void Remove(MenuSwitch menuSwitch)
 		{
@@ -117,7 +117,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// <see cref="IMenuSwitchList.Clear"/>.
+		/// Removes all switches.
 		/// </summary>
 		public void Clear()
 		{

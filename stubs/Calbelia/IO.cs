@@ -18,7 +18,6 @@ namespace Calbelia.IO.Audio
 	{
 		/// <summary>Raised with VolumeChangedArgs after each change.</summary>
 		event EventHandler VolumeChanged;
-		string Id { get; }
 		float Maximum { get; }
 		float Minimum { get; }
 		/// <summary>Level in dB, between Minimum and Maximum.</summary>

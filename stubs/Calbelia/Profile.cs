@@ -26,13 +26,12 @@ namespace Calbelia.Profile
 	/// <summary>Names a product, and the folder that holds its profile files.</summary>
 	public sealed class ProductId
 	{
-		public ProductId(string name, string folder) { Name = name; Folder = folder; }
+		public ProductId(string name, string folder) { Folder = folder; }
 
 		/// <summary>A product whose files are in the user's application data folder, under its name.</summary>
 		public ProductId(string name)
 			: this(name, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), name)) { }
 
-		public string Name { get; private set; }
 		public string Folder { get; private set; }
 
 		/// <summary>The running product; by default named after the entry assembly. A host sets it before any profile is read.</summary>
@@ -116,7 +115,7 @@ namespace Calbelia.Profile
 		}
 	}
 
-	/// <summary>The settings of the running product: the XML file "Product.xml" in its folder, unless a host sets another profile.</summary>
+	/// <summary>The settings of the running product: the XML file "Product.xml" in its folder.</summary>
 	public static class ProfileRepository
 	{
 		private static IProfile s_currentProduct;
@@ -130,7 +129,6 @@ namespace Calbelia.Profile
 					return s_currentProduct ?? (s_currentProduct = new XmlFileProfile(Path.Combine(ProductId.Current.Folder, "Product.xml")));
 				}
 			}
-			set { s_currentProduct = value; }
 		}
 	}
 

@@ -6,11 +6,10 @@ using System.Threading;
 
 namespace Calbelia.Threading
 {
-	/// <summary>Carries why a job was canceled: Exception is null when the user canceled it.</summary>
+	/// <summary>Arguments of a job's Canceled event.</summary>
 	public class OperationCanceledEventArgs : EventArgs
 	{
-		public OperationCanceledEventArgs(Exception exception) { Exception = exception; }
-		public Exception Exception { get; private set; }
+		public OperationCanceledEventArgs(Exception exception) { }
 	}
 
 	public delegate void OperationCanceledEventHandler(object sender, OperationCanceledEventArgs e);

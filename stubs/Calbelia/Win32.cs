@@ -20,38 +20,25 @@ namespace Calbelia.Win32.Structures
 	/// <summary>One key sent to the system.</summary>
 	public struct KeyboardInput
 	{
-		public KeyboardInput(VirtualKey key) { Key = key; Time = DateTime.Now; }
+		public KeyboardInput(VirtualKey key) { Key = key; }
 		public VirtualKey Key;
-		public DateTime Time;
 	}
-}
-
-namespace Calbelia.Win32
-{
-	using Calbelia.Win32.Structures;
-
-	/// <summary>Raised for each key sent.</summary>
-	public delegate void KeyboardInputEventHandler(KeyboardInput input);
 }
 
 namespace Calbelia.Win32.WinAPI
 {
-	using Calbelia.Win32;
 	using Calbelia.Win32.Structures;
 
-	/// <summary>Takes the place of the system's keyboard input: records each key sent, prints it and raises KeySent.</summary>
+	/// <summary>Takes the place of the system's keyboard input: records each key sent and prints it.</summary>
 	public static class User32
 	{
 		/// <summary>Every key sent so far, oldest first.</summary>
 		public static readonly List<KeyboardInput> SentKeys = new List<KeyboardInput>();
 
-		public static event KeyboardInputEventHandler KeySent;
-
 		public static void SendInput(KeyboardInput input)
 		{
 			lock (SentKeys) SentKeys.Add(input);
 			Console.WriteLine("SendVirtualKey: {0}", input.Key);
-			KeySent?.Invoke(input);
 		}
 	}
 }

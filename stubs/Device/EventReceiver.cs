@@ -97,23 +97,15 @@ namespace Calbelia.StreamPoint.IO
 	}
 
 	/// <summary>
-	/// Arguments of a device event: its id and the packet bytes the device sent.
+	/// Arguments of a device event: the packet bytes the device sent.
 	/// </summary>
 	public class EventReceivedArgs : EventArgs
 	{
-		private readonly int m_eventId;
 		private readonly byte[] m_packet;
 
 		public EventReceivedArgs(int eventId, byte[] packet)
 		{
-			m_eventId = eventId;
 			m_packet = packet;
-		}
-
-		/// <summary>Id of the event.</summary>
-		public int EventId
-		{
-			get { return m_eventId; }
 		}
 
 		/// <summary>Bytes of the packet.</summary>

@@ -34,9 +34,6 @@ namespace Calbelia.StreamPoint.IO
 		/// <summary>Sets the display light duration in minutes; 255 always on.</summary>
 		void BeginSetLcdDisplayLight(byte minutes);
 
-		/// <summary>Sets the sleep timeout in minutes.</summary>
-		void BeginSetSleepTimeout(byte minutes);
-
 		/// <summary>Shows a volume level (0 to 64) and mute state on the remote.</summary>
 		void BeginUpdateVolumeStatus(int level, bool mute);
 

@@ -41,9 +41,6 @@ namespace Calbelia.StreamPoint.IO.Atlanta
 		private TextWriter m_output = Console.Out;
 
 		private byte m_contrast;
-		private byte m_keypadBacklight;
-		private byte m_lcdDisplayLight;
-		private byte m_sleepTimeout;
 		private int m_volumeLevel;
 		private bool m_mute;
 
@@ -79,34 +76,6 @@ namespace Calbelia.StreamPoint.IO.Atlanta
 			get { lock (m_syncRoot) { return m_sentEvents.ToArray(); } }
 		}
 
-		public int PhysicalPageCount
-		{
-			get { return m_pages.Length; }
-		}
-
-		public int PageSize
-		{
-			get { return m_pages[0].Length; }
-		}
-
-		/// <summary>A copy of the bytes of a physical page.</summary>
-		public byte[] GetPhysicalPage(int physicalBaseAddress)
-		{
-			lock (m_syncRoot)
-			{
-				return (byte[])m_pages[physicalBaseAddress].Clone();
-			}
-		}
-
-		/// <summary>The virtual base address a physical page is mapped to, or -1.</summary>
-		public int GetVirtualBaseAddress(int physicalBaseAddress)
-		{
-			lock (m_syncRoot)
-			{
-				return m_virtualBaseAddresses[physicalBaseAddress];
-			}
-		}
-
 		/// <summary>A copy of the physical page mapped to a virtual base address, or null.</summary>
 		public byte[] ReadVirtualPage(int virtualBaseAddress)
 		{
@@ -120,21 +89,6 @@ namespace Calbelia.StreamPoint.IO.Atlanta
 		public byte Contrast
 		{
 			get { return m_contrast; }
-		}
-
-		public byte KeypadBacklight
-		{
-			get { return m_keypadBacklight; }
-		}
-
-		public byte LcdDisplayLight
-		{
-			get { return m_lcdDisplayLight; }
-		}
-
-		public byte SleepTimeout
-		{
-			get { return m_sleepTimeout; }
 		}
 
 		/// <summary>Volume level shown, 0 to 64.</summary>
@@ -291,7 +245,6 @@ namespace Calbelia.StreamPoint.IO.Atlanta
 		{
 			lock (m_syncRoot)
 			{
-				m_keypadBacklight = minutes;
 				Record(string.Format("keypad backlight {0}", minutes));
 			}
 		}
@@ -300,17 +253,7 @@ namespace Calbelia.StreamPoint.IO.Atlanta
 		{
 			lock (m_syncRoot)
 			{
-				m_lcdDisplayLight = minutes;
 				Record(string.Format("display light {0}", minutes));
-			}
-		}
-
-		public void BeginSetSleepTimeout(byte minutes)
-		{
-			lock (m_syncRoot)
-			{
-				m_sleepTimeout = minutes;
-				Record(string.Format("sleep timeout {0}", minutes));
 			}
 		}
 

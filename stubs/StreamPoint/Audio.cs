@@ -58,7 +58,6 @@ namespace Calbelia.StreamPoint.Audio
 
 		public event EventHandler VolumeChanged;
 
-		public string Id { get { return m_id; } }
 		public float Maximum { get; private set; }
 		public float Minimum { get; private set; }
 

@@ -9,9 +9,6 @@ namespace Calbelia.StreamPoint
 	/// <summary>A source of media items that a remote asks the host for by qualified name.</summary>
 	public interface IDataProvider
 	{
-		/// <summary>The qualified name ("Tracks", "Albums", "Artists", "Playlists", "Radios", "Rooms").</summary>
-		string QualifiedName { get; }
-
 		/// <summary>
 		/// The items that belong to parent (all when it is null), kept and ordered as the query asks
 		/// (a null query keeps all in the provider's order). An album, artist or playlist item as
@@ -61,11 +58,6 @@ namespace Calbelia.StreamPoint.Media.DataProviders
 		public static string[] Names
 		{
 			get { return (string[])s_names.Clone(); }
-		}
-
-		public string QualifiedName
-		{
-			get { return m_name; }
 		}
 
 		public IList<MediaItem> GetMediaItems(MediaItem parent, Query query)
@@ -143,11 +135,6 @@ namespace Calbelia.StreamPoint.Media.DataProviders
 		{
 			if (soundController == null) throw new ArgumentNullException("soundController");
 			m_soundController = soundController;
-		}
-
-		public string QualifiedName
-		{
-			get { return "Rooms"; }
 		}
 
 		public IList<MediaItem> GetMediaItems(MediaItem parent, Query query)

@@ -95,7 +95,6 @@ namespace Calbelia.StreamPoint.Media
 			this["Url"] = url;
 		}
 
-		public string Name { get { return this[NameProperty]; } }
 		public string Url { get { return this["Url"]; } }
 	}
 

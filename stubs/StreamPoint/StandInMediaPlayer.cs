@@ -29,10 +29,6 @@ namespace Calbelia.StreamPoint.Media
 			m_random = new Random(seed);
 		}
 
-		public StandInMediaPlayer() : this(Environment.TickCount)
-		{
-		}
-
 		public event StreamingProgressHandler TrackStreaming;
 		public event EventHandler TrackFinished;
 		public event TrackEventHandler TrackPlayingError;
@@ -278,28 +274,6 @@ namespace Calbelia.StreamPoint.Media
 				EventHandler handler = TrackFinished;
 				if (handler != null) handler(this, EventArgs.Empty);
 			}
-		}
-
-		/// <summary>Tells the plug-in that sound now goes elsewhere (raises AudioSinkChanged).</summary>
-		public void ChangeAudioSink()
-		{
-			Print("AudioSinkChanged");
-			EventHandler handler = AudioSinkChanged;
-			if (handler != null) handler(this, EventArgs.Empty);
-		}
-
-		/// <summary>Closes the player: nothing is current any more (raises Closed).</summary>
-		public void Close()
-		{
-			lock (m_syncRoot)
-			{
-				m_status = StreamingStatus.NotConnected;
-				m_radio = null;
-				m_seconds = 0;
-				Print("Close");
-			}
-			EventHandler handler = Closed;
-			if (handler != null) handler(this, EventArgs.Empty);
 		}
 
 		private MusicTrack TrackAt(int position)

@@ -37,7 +37,7 @@ namespace Calbelia.StreamPoint.Audio
 
 	/// <summary>
 	/// The host's sound controller, played by a stand-in: a master volume from -60 to 0 dB and the
-	/// rooms given to it, the first one on. OutputChanged tells the host when a room is turned on or off.
+	/// rooms given to it, the first one on.
 	/// </summary>
 	public class StandInSoundController : ISoundController
 	{
@@ -53,9 +53,6 @@ namespace Calbelia.StreamPoint.Audio
 			}
 		}
 
-		/// <summary>Raised after SetOutput changed a room.</summary>
-		public event EventHandler OutputChanged;
-
 		public IVolume Volume { get { return m_volume; } }
 
 		public IList<Room> Rooms { get { return m_rooms.AsReadOnly(); } }
@@ -67,8 +64,6 @@ namespace Calbelia.StreamPoint.Audio
 			Console.Out.WriteLine("[Sound] SetOutput {0}: {1}", room.Name, enabled ? "on" : "off");
 			if (room.Enabled == enabled) return;
 			room.Enabled = enabled;
-			EventHandler handler = OutputChanged;
-			if (handler != null) handler(this, EventArgs.Empty);
 		}
 	}
 }

@@ -36,23 +36,14 @@ namespace Calbelia.StreamPoint
 			m_providers["Rooms"] = new RoomDataProvider(soundController);
 		}
 
-		/// <summary>Counts the ExitPCControlMode calls.</summary>
-		public int ExitCount { get; private set; }
-		/// <summary>The menu id of the last ExitPCControlMode call, null when it had none.</summary>
-		public string LastExitMenuId { get; private set; }
-
 		public void ExitPCControlMode()
 		{
 			Console.Out.WriteLine("[Host] ExitPCControlMode");
-			ExitCount++;
-			LastExitMenuId = null;
 		}
 
 		public void ExitPCControlMode(string menuId)
 		{
 			Console.Out.WriteLine("[Host] ExitPCControlMode {0}", menuId);
-			ExitCount++;
-			LastExitMenuId = menuId;
 		}
 
 		public IDataProvider GetDataProvider(string qualifiedName)

@@ -33,9 +33,6 @@ namespace Calbelia.StreamPoint.Vmm
 
 		MemoryState MemoryState { get; }
 
-		/// <summary>Whether the content changed since the device got the page.</summary>
-		bool IsDirty { get; }
-
 		/// <summary>The blocks registered in the page, in offset order.</summary>
 		MemoryBlockCollection MemoryBlocks { get; }
 
@@ -49,9 +46,6 @@ namespace Calbelia.StreamPoint.Vmm
 
 		/// <summary>Writes bytes at <paramref name="offset"/> from the start of <paramref name="block"/>.</summary>
 		void Write(IMemoryBlock block, int offset, params byte[] data);
-
-		/// <summary>Builds the page image from the Write of every block.</summary>
-		byte[] GetContent();
 	}
 
 	internal sealed class MemoryPage : IMemoryPage
@@ -107,6 +101,7 @@ namespace Calbelia.StreamPoint.Vmm
 			}
 		}
 
+		/// <summary>Whether the content changed since the device got the page.</summary>
 		public bool IsDirty
 		{
 			get { return m_dirty; }
@@ -210,6 +205,7 @@ namespace Calbelia.StreamPoint.Vmm
 			Array.Copy(data, 0, m_content, start, data.Length);
 		}
 
+		/// <summary>Builds the page image from the Write of every block.</summary>
 		public byte[] GetContent()
 		{
 			m_content = new byte[m_size];

@@ -6,9 +6,6 @@ namespace Calbelia.StreamPoint.Vmm
 	/// <summary>The pages the device holds.</summary>
 	public interface IPhysicalMemory
 	{
-		/// <summary>Number of physical pages.</summary>
-		int PageMaxCount { get; }
-
 		/// <summary>The page in each physical page (index = physical base address), null when free.</summary>
 		IMemoryPage[] Pages { get; }
 
@@ -35,11 +32,6 @@ namespace Calbelia.StreamPoint.Vmm
 		protected PhysicalMemory(int pageMaxCount)
 		{
 			m_pages = new MemoryPage[pageMaxCount];
-		}
-
-		public int PageMaxCount
-		{
-			get { return m_pages.Length; }
 		}
 
 		public IMemoryPage[] Pages

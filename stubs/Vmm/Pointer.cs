@@ -9,9 +9,6 @@ namespace Calbelia.StreamPoint.Vmm
 	/// </summary>
 	public sealed class Pointer
 	{
-		/// <summary>Size of a pointer in memory.</summary>
-		public const int Size = 3;
-
 		/// <summary>The pointer to nothing, written as three zero bytes.</summary>
 		public static readonly Pointer Null = new Pointer(null, 0);
 

@@ -32,8 +32,6 @@ namespace Calbelia.StreamPoint.Vmm
 
 		/// <summary>Loads the page into the device; false when nothing was loaded.</summary>
 		bool ProcessPageFault(int virtualBaseAddress);
-
-		event PageFaultAlreadyProcessedDelegate PageFaultAlreadyProcessed;
 	}
 
 	/// <summary>
@@ -62,8 +60,6 @@ namespace Calbelia.StreamPoint.Vmm
 			m_pageMaxCount = Math.Min(pageMaxCount, 0x10000);
 			m_pageSize = pageSize;
 		}
-
-		public event PageFaultAlreadyProcessedDelegate PageFaultAlreadyProcessed;
 
 		public object SyncRoot
 		{
@@ -166,10 +162,6 @@ namespace Calbelia.StreamPoint.Vmm
 				{
 					if (!page.IsDirty)
 					{
-						if (PageFaultAlreadyProcessed != null)
-						{
-							PageFaultAlreadyProcessed(virtualBaseAddress);
-						}
 						return false;
 					}
 					// The device holds a stale copy: reload it in place.
