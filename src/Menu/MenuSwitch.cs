@@ -40,7 +40,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		#region Properties
 
 		/// <summary>
-		/// Current value (active branch).
+		/// <see cref="IMenuSwitch.Current"/>
 		/// </summary>
 		public string Current
 		{
@@ -48,7 +48,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// On/off state.
+		/// <see cref="IMenuSwitch.Enabled"/>
 		/// </summary>
 		public bool Enabled
 		{
@@ -69,7 +69,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// Text shown when enabled.
+		/// <see cref="IMenuSwitch.EnabledString"/>
 		/// </summary>
 		public IMemoryObject EnabledString
 		{
@@ -78,7 +78,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// Text shown when disabled.
+		/// <see cref="IMenuSwitch.DisabledString"/>
 		/// </summary>
 		public IMemoryObject DisabledString
 		{
@@ -87,7 +87,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// Flips <see cref="Enabled"/>.
+		/// <see cref="IMenuSwitch.Toggle"/>
 		/// </summary>
 		public void Toggle()
 		{

@@ -41,7 +41,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// Number of switches in the list.
+		/// <see cref="IMenuSwitchList.Count"/>.
 		/// </summary>
 		public int Count
 		{
@@ -52,7 +52,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// Tells whether the list holds a switch with the switch's key.
+		/// <see cref="IMenuSwitchList.Contains"/>.
 		/// </summary>
 		public bool Contains(MenuSwitch menuSwitch)
 		{
@@ -68,7 +68,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 		
 		/// <summary>
-		/// Switches of the given menu.
+		/// <see cref="IMenuSwitchList.GetItems"/>
 		/// </summary>
 		public IMenuSwitchList GetItems(string menuId)
 		{
@@ -107,7 +107,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// Removes the switch stored under the switch's key.
+		/// <see cref="IMenuSwitchList.Remove"/>.
 		/// </summary>
 		public void Remove(MenuSwitch menuSwitch)
 		{
@@ -117,7 +117,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 		}
 
 		/// <summary>
-		/// Removes all switches.
+		/// <see cref="IMenuSwitchList.Clear"/>.
 		/// </summary>
 		public void Clear()
 		{
