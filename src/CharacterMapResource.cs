@@ -134,19 +134,22 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 
         public int GetWidthInPixels(char c)
         {
-            return this.GetCharBitmap(c, LeftMargin, RightMargin).Width;
+            using (Bitmap charBitmap = this.GetCharBitmap(c, LeftMargin, RightMargin))
+            {
+                return charBitmap.Width;
+            }
         }
 
         public int GetWidthInPixels(string s)
         {
             int length = 0;
-            // Adds up per-byte glyph widths: each byte of the code-page encoding is cast straight
-            // to a char before it is measured. Three characters that are each 6 pixels wide after
-            // trimming give 18.
+            // Adds up per-byte glyph widths: each byte of the code-page encoding is decoded back to
+            // the char that CharacterBitmaps draws for it before it is measured. Three characters
+            // that are each 6 pixels wide after trimming give 18.
             byte[] bytesToPrint = Encoding.Default.GetBytes(s);
             for (int currentMessageByteIdx = 0; currentMessageByteIdx < bytesToPrint.Length; currentMessageByteIdx++)
             {
-                length += (this.GetCharBitmap((char)bytesToPrint[currentMessageByteIdx], LeftMargin, RightMargin).Width);
+                length += GetWidthInPixels((Encoding.Default.GetChars(new byte[] { bytesToPrint[currentMessageByteIdx] }))[0]);
             }
             return length;
         }
@@ -173,10 +176,14 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
             // is ink for the edge scans.
             Rectangle charRect = new Rectangle(new Point(0, 0), new Size(fontWidthInPixels, this.FontHeightInPixels));
             Bitmap charBitmap = new Bitmap(charRect.Width, charRect.Height);
-            Graphics bitmapGraphics = Graphics.FromImage(charBitmap);
-            bitmapGraphics.PageUnit = GraphicsUnit.Pixel;
-            bitmapGraphics.FillRectangle(new SolidBrush(Color.White), charRect);
-            bitmapGraphics.DrawString(new string(character, 1), this.Font, new SolidBrush(Color.Black), new PointF(0, 0));
+            using (Graphics bitmapGraphics = Graphics.FromImage(charBitmap))
+            using (SolidBrush whiteBrush = new SolidBrush(Color.White))
+            using (SolidBrush blackBrush = new SolidBrush(Color.Black))
+            {
+                bitmapGraphics.PageUnit = GraphicsUnit.Pixel;
+                bitmapGraphics.FillRectangle(whiteBrush, charRect);
+                bitmapGraphics.DrawString(new string(character, 1), this.Font, blackBrush, new PointF(0, 0));
+            }
 
             // If character is not a fix space, trim the bitmap on right and left edges
             if ((character != ' ') && (this.FontIsFixed == false))
@@ -208,10 +215,13 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
         {
             // Measuring only needs a Graphics in pixel units, so a 1x1 scratch bitmap serves as
             // the surface.
-            Bitmap tempBitmap = new Bitmap(1, 1);
-            Graphics graph = Graphics.FromImage(tempBitmap);
-            graph.PageUnit = GraphicsUnit.Pixel;
-            SizeF charSizeInPixels = graph.MeasureString(new string(character, 1), Font);
+            SizeF charSizeInPixels;
+            using (Bitmap tempBitmap = new Bitmap(1, 1))
+            using (Graphics graph = Graphics.FromImage(tempBitmap))
+            {
+                graph.PageUnit = GraphicsUnit.Pixel;
+                charSizeInPixels = graph.MeasureString(new string(character, 1), Font);
+            }
             return new Size(GetMinSupInteger(charSizeInPixels.Width), GetMinSupInteger(charSizeInPixels.Height));
         }
 
@@ -240,7 +250,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
             int leftPixel = (leftMargin < 0) ? 0 : Math.Max(leftEdge - leftMargin, 0);
             int rightPixel = (rightMargin < 0) ? charBitmap.Width - 1 : Math.Min(rightEdge + rightMargin, charBitmap.Width - 1);
             int width = rightPixel - leftPixel + 1;
-            return (charBitmap.Clone(new Rectangle(new Point(leftPixel, 0), new Size(width, charBitmap.Height)), System.Drawing.Imaging.PixelFormat.Undefined) as Bitmap);
+            Bitmap trimmedBitmap = (charBitmap.Clone(new Rectangle(new Point(leftPixel, 0), new Size(width, charBitmap.Height)), System.Drawing.Imaging.PixelFormat.Undefined) as Bitmap);
+            charBitmap.Dispose();
+            return trimmedBitmap;
         }
 
         private int GetLeftEdge(Bitmap charBitmap)

@@ -69,6 +69,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 					}
 					previousItem = fastItem;
 				}
+				// With every fast item before index, the last of them is chosen.
+				if( m_lastSlowItem == null && previousItem != null )
+				{
+					m_fastItem = previousItem;
+					m_lastSlowItem = currentMenuItem.Parent.Items[ index ];
+				}
 			}
 		}
 

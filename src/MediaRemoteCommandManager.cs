@@ -48,6 +48,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				}
 
 				m_commandsQueue.Dispose();
+				m_commandJobOver.Close();
 			}
 
 			Log.LogMethodExit();

@@ -171,7 +171,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			int maxIndex = Math.Max(startIndex - aboveMenuItemCount, 0);
 			int minIndex = Math.Min(startIndex + belowMenuItemCount, menuItem.Collection.Count-1);
 
-			if (sortOrder == MenuItemSortOrder.AscendingNearestItemFirst ||
+			if (sortOrder == MenuItemSortOrder.NearestItemFirst ||
 				sortOrder == MenuItemSortOrder.NearestItemLast)
 			{
 				// Order doesn't matter - that is the caller's job.  We arrange the items

@@ -211,8 +211,8 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
         }
 
 		/// <summary>
-		/// Sleeps Timeout milliseconds on its own asynchronous call, then sets AutoTimedOut and
-		/// reports it as the answer.
+		/// Sleeps Timeout milliseconds on its own asynchronous call, then, if the prompt is still
+		/// displayed, sets AutoTimedOut and reports it as the answer.
 		/// </summary>
 		private void WaitTimeoutExpiration(object promptObject)
 		{
@@ -221,8 +221,11 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			IPrompt prompt = promptObject as IPrompt;
 
 			Thread.Sleep(prompt.Timeout);
-			prompt.Answer = PromptAnswer.AutoTimedOut;
-			m_promptManagerProxy.NotifyPromptAnswered(prompt);
+			if (m_status == PromptStatus.Displayed)
+			{
+				prompt.Answer = PromptAnswer.AutoTimedOut;
+				m_promptManagerProxy.NotifyPromptAnswered(prompt);
+			}
 
 			Log.MethodExit();
 		}

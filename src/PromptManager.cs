@@ -108,10 +108,13 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			lock( m_pendingPrompts )
 			{
 				nCount = m_pendingPrompts.Count;
+				// Added under the same lock as the count is read, so of two prompts arriving at
+				// once the second finds the first queued.
+				// Hashtable.Add throws ArgumentException if a prompt with the same Index is
+				// already queued.
+				m_pendingPrompts.Add( prompt.Index, prompt ); // Add prompt to the end of list
 			}
 
-			// The count is read under one lock and the queue is changed under another, so another
-			// thread may add or remove a prompt between the two steps.
 			if( nCount > 0 ) // Are there pending prompts to be displayed on Atlanta ?
 			{
 				// Yes, then wait until previous prompt completes
@@ -121,16 +124,13 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				lock( m_pendingPrompts )
 				{
 					Log.Info( string.Format( "Queue of prompts is not empty - Add prompt of index {0} in the queue", prompt.Index ) );
-					// Hashtable.Add throws ArgumentException if a prompt with the same Index is
-					// already queued.
-					m_pendingPrompts.Add( prompt.Index, prompt ); // Add prompt to the end of list
 					// The predecessor is found by arithmetic on Index, so prompt 7 waits on the
-					// entry keyed 6; indices are expected to be consecutive.
+					// entry keyed 6; with no such entry the prompt waits on none.
 					prompt1 = (IPrompt) m_pendingPrompts[ prompt.Index - 1 ];
 				}
 
 				// If previous prompt is interruptible, then interrupts it
-				if( prompt1.IsInterruptible )
+				if( prompt1 != null && prompt1.IsInterruptible )
 				{
 					// forcefully interrupts old prompt
 					Log.Info( string.Format( "Forced interruption of prompt of index {0}", prompt.Index - 1 ) );
@@ -142,7 +142,10 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 
 				// Wait until previous prompt has been answered
 				Log.Info( string.Format( "Wait till prompt of index {0} is over", prompt.Index - 1 ) );
-				prompt1.PromptDisplayedEvent.WaitOne();
+				if( prompt1 != null )
+				{
+					prompt1.PromptDisplayedEvent.WaitOne();
+				}
 
 				// Remove prompt from list since it is over
 				lock( m_pendingPrompts )
@@ -161,7 +164,6 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 					Log.Info( string.Format( "Queue of prompts is empty - Add prompt of index {0} in the queue", prompt.Index ) );
 					// The first prompt goes straight through; its entry stays so that the next
 					// prompt can find it and wait on it.
-					m_pendingPrompts.Add( prompt.Index, prompt );
 				}
 			}
 
@@ -297,7 +299,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 
 			if( promptDisplayed != null )
 			{
-				m_currentPrompt.Answer = PromptAnswer.Exit;
+				promptDisplayed.Answer = PromptAnswer.Exit;
 				NotifyPromptAnswered( promptDisplayed );
 			}
 

@@ -93,7 +93,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                 {
                     return m_deviceDocument;
                 }
-                m_deviceDocument = new XmlDocument();
+                XmlDocument document = new XmlDocument();
             
                 string deviceDocument;
                 // The whole embedded file is read into a string, and the streams are closed before
@@ -107,7 +107,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                     }
                     stream.Close();
                 }
-                m_deviceDocument.LoadXml( deviceDocument );
+                // Cached only once it has loaded, so a failed load is tried again by the next caller.
+                document.LoadXml( deviceDocument );
+                m_deviceDocument = document;
                 return m_deviceDocument; 
             }
         }

@@ -198,6 +198,17 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 				remote.Send("ChangeAudioOutput", room);
 				System.Threading.Thread.Sleep(200);
 				Assert.Equal(StreamingStatus.Ready, remote.Player.Status);
+
+				// A paused track is paused again on the new output, and the remote shows it paused.
+				remote.Send("ReplaceDJListWithAllTracksAndPlay", remote.Address("NowPlaying"));
+				Remote.WaitFor(() => remote.Player.Status == StreamingStatus.Playing);
+				remote.Send("PlayPause", remote.Address("NowPlaying"));
+				Remote.WaitFor(() => remote.Player.Status == StreamingStatus.Paused);
+				System.Func<byte[]> statuses = () => remote.Device.SentEvents.Where(sent => sent.Token == AtlantaMediaRemoteDevice.PlayStatusEventToken).Select(sent => sent.Data[0]).ToArray();
+				int before = statuses().Length;
+				remote.Send("ChangeAudioOutput", room);
+				Remote.WaitFor(() => statuses().Length == before + 2);
+				Assert.Equal((byte)StreamingStatus.Paused, statuses().Last());
 			}
 		}
 	}

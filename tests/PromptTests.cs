@@ -17,6 +17,11 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 
 				remote.Send("Ok", prompt.Items[0].MemoryObject.VirtualAddress);
 				Remote.WaitFor(() => !prompt.MemoryObject.IsReserved);
+
+				// A prompt whose index has no predecessor in the queue is shown all the same.
+				Prompt.Reset();
+				remote.Plugin.CreateNotification("Title", "Again", true).Show();
+				Remote.WaitFor(() => remote.Plugin.MenuBuildInfoCollection["NonBlocking"].Menu.MemoryObject.IsReserved);
 			}
 		}
 

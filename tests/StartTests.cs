@@ -23,6 +23,10 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 					byte[] payload = map.MemoryObject.Payload;
 					Assert.Equal(map.FontHeightInPixels, payload[1]);
 					Assert.Contains(payload.Skip(4 + 3 * payload[3]), column => column != 0);
+
+					// A string measures as the glyphs that the map draws for its code-page bytes.
+					string text = "\u00E9\u2019";
+					Assert.Equal(System.Text.Encoding.Default.GetBytes(text).Sum(code => map.GetWidthInPixels(System.Text.Encoding.Default.GetChars(new[] { code })[0])), map.GetWidthInPixels(text));
 				}
 			}
 		}

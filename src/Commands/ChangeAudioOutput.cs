@@ -102,22 +102,22 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 						if (m_mediaPlayer.Status == StreamingStatus.Paused &&
 							m_mediaPlayer.CurrentTrack != null)
 						{
-							this.TrackPlaying();
+							this.TrackPaused();
 						}
 						else if (m_mediaPlayer.Status == StreamingStatus.Paused &&
 							m_mediaPlayer.CurrentRadio != null)
 						{
-							this.RadioPlaying();
+							this.RadioPaused();
 						}
 						else if (m_mediaPlayer.Status == StreamingStatus.Playing &&
 							m_mediaPlayer.CurrentTrack != null)
 						{
-							this.TrackPaused();
+							this.TrackPlaying();
 						}
 						else if (m_mediaPlayer.Status == StreamingStatus.Playing &&
 							m_mediaPlayer.CurrentRadio != null)
 						{
-							this.RadioPaused();
+							this.RadioPlaying();
 						}
 					}
 

@@ -221,8 +221,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 					return null;
 				}
 
-				// The last item has no successor; in a collection of 5, Index 4 returns null here.
-				if (this.Index >= this.Collection.Count - 1)
+				// The last item has no successor; in a collection of 5, Index 4 returns null here, and
+				// -1 means the item was not found in its collection.
+				if (this.Index < 0 || this.Index >= this.Collection.Count - 1)
 				{
 					return null;
 				}
