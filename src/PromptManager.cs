@@ -159,12 +159,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			else
 			{
 				// No prompt displayed, so nobody will awake this thread later.
-				lock( m_pendingPrompts )
-				{
-					Log.Info( string.Format( "Queue of prompts is empty - Add prompt of index {0} in the queue", prompt.Index ) );
-					// The first prompt goes straight through; its entry stays so that the next
-					// prompt can find it and wait on it.
-				}
+				Log.Info( string.Format( "Queue of prompts is empty - Add prompt of index {0} in the queue", prompt.Index ) );
+				// The first prompt goes straight through; its entry stays so that the next
+				// prompt can find it and wait on it.
 			}
 
 			m_currentPrompt = prompt;
