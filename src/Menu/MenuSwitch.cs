@@ -1,8 +1,8 @@
 /*
  * Models one on/off switch of a menu; its key, parent menu id and active branch come from the
- * other part of this class (MenuSwitch.2.cs). It holds the memory objects that supply the enabled
- * and disabled text, plus a separate status string. The enabled flag starts false and changes only
- * through Toggle.
+ * other part of this class (MenuSwitch.Identifiers.cs). It holds the memory objects that supply
+ * the enabled and disabled text, plus a separate status string. The enabled flag starts false and
+ * changes only through Toggle.
  */
 using Calbelia.StreamPoint.Vmm;
 
