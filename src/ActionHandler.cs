@@ -112,7 +112,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			OrganizeCommandsByCodeKey();
 
 			m_commandManager = commandManager;
-			EventReceiver.Get(m_device).AddEvent(23, new EventHandler(
+			EventReceiver.Get(m_device).AddEvent((int)IAtlantaMediaRemoteEvents.SendEvent, new EventHandler(
 				OnEventReceived));
 		}
 

@@ -202,12 +202,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
         {
             get
             {
-                int ilWidth, ssWidth;
-                Size ilSize = GetCharSizeInPixels('I');
-                ilWidth = ilSize.Width;
-                Size ssSize = GetCharSizeInPixels('W');
-                ssWidth = ssSize.Width;
-                return (ilWidth == ssWidth);
+                return GetCharSizeInPixels('I').Width == GetCharSizeInPixels('W').Width;
             }
         }
 

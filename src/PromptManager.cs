@@ -120,31 +120,31 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				// Yes, then wait until previous prompt completes
 				// Example: Age verification then Explicit stream
 
-				IPrompt prompt1 = null;
+				IPrompt previousPrompt = null;
 				lock( m_pendingPrompts )
 				{
 					Log.Info( string.Format( "Queue of prompts is not empty - Add prompt of index {0} in the queue", prompt.Index ) );
 					// The predecessor is found by arithmetic on Index, so prompt 7 waits on the
 					// entry keyed 6; with no such entry the prompt waits on none.
-					prompt1 = (IPrompt) m_pendingPrompts[ prompt.Index - 1 ];
+					previousPrompt = (IPrompt) m_pendingPrompts[ prompt.Index - 1 ];
 				}
 
 				// If previous prompt is interruptible, then interrupts it
-				if( prompt1 != null && prompt1.IsInterruptible )
+				if( previousPrompt != null && previousPrompt.IsInterruptible )
 				{
 					// forcefully interrupts old prompt
 					Log.Info( string.Format( "Forced interruption of prompt of index {0}", prompt.Index - 1 ) );
 					// Answers the previous prompt with Back, which releases its owner's
 					// WaitPromptAnswered; this thread still waits below for that prompt to
 					// complete.
-					NotifyPromptInterrupted( prompt1 );
+					NotifyPromptInterrupted( previousPrompt );
 				}
 
 				// Wait until previous prompt has been answered
 				Log.Info( string.Format( "Wait till prompt of index {0} is over", prompt.Index - 1 ) );
-				if( prompt1 != null )
+				if( previousPrompt != null )
 				{
-					prompt1.PromptDisplayedEvent.WaitOne();
+					previousPrompt.PromptDisplayedEvent.WaitOne();
 				}
 
 				// Remove prompt from list since it is over

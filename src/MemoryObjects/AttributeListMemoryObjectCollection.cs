@@ -158,9 +158,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
         {
 			foreach (IAttributeMemoryObject attributeMemoryObject in this)
             {
-                // Attributes that are already mapped, and any attribute whose Key is 0x02, are
+                // Attributes that are already mapped, and any number-of-items attribute, are
                 // skipped.
-                if (attributeMemoryObject.IsMapped == false && attributeMemoryObject.Attribute.Key != 0x02)
+                if (attributeMemoryObject.IsMapped == false && attributeMemoryObject.Attribute.Key != Attribute.NumberOfItemsKey)
                 {
                     attributeMemoryObject.Reserve(virtualMemory, priority);  
                 }

@@ -106,7 +106,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 
             asciiData.CopyTo(Payload, payloadOffset);
 
-			Key = 0xE5;
+			Key = Atlanta.Key.NonContinuationType.DataResource;
         	#endregion make resource
 		}
 

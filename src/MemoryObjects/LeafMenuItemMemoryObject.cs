@@ -263,7 +263,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 			IMemoryPage page = pointer.Page;
 
 			// Write the menu type (leaf menu item) at offset 0.
-			page.Write(this, 0, (byte)2);
+			page.Write(this, 0, Atlanta.Key.NonContinuationType.LeafMenuItem);
 
 			// Write the pointer to the parent menu at offset 1.
 			page.Write(this, 1, this.ParentMenuMemoryObject.Pointer);

@@ -156,7 +156,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 			IMemoryPage page = pointer.Page;
 
 			// Write the menu type (submenu menu item) at offset 0.
-			page.Write(this, 0, (byte)1);
+			page.Write(this, 0, Atlanta.Key.NonContinuationType.MenuItem);
 
 			// Write the pointer to the parent menu memory object at offset 1.
 			page.Write(this, 1,
