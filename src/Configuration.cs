@@ -100,12 +100,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		// SETTINGS
 
 
-        static ISingleSectionProfile m_fastMenu = new SingleSectionProfile( ProfileRepository.CurrentProduct, "FastMenu" );
+        static ISingleSectionProfile m_fastMenu = new SingleSectionProfile( ProfileRepository.CurrentProduct, Constants.FastMenu.Section );
         /// <summary>
         /// Each wrapper is bound to a single profile section ("FastMenu" or "Prefetch"), and both
         /// are created once when the class initializes.
         /// </summary>
-        static ISingleSectionProfile m_prefetch = new SingleSectionProfile( ProfileRepository.CurrentProduct, "Prefetch" );
+        static ISingleSectionProfile m_prefetch = new SingleSectionProfile( ProfileRepository.CurrentProduct, Constants.Prefetch.Section );
 
 		/// <summary>
 		/// Each fast menu getter passes the entry name and the fallback returned when the entry is
@@ -113,42 +113,42 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		/// </summary>
 		public static int MinItemCountForFastMenu
 		{
-			get { return m_fastMenu.GetValue( "MinItemCountForFastMenu", 100 ); }
+			get { return m_fastMenu.GetValue( Constants.FastMenu.Entry.MinItemCountForFastMenu, Constants.FastMenu.Default.MinItemCountForFastMenu ); }
 		}
 
 		public static int MinDistanceToEndForFastMenu
 		{
-			get { return m_fastMenu.GetValue( "MinDistanceToEndForFastMenu", 100 ); }
+			get { return m_fastMenu.GetValue( Constants.FastMenu.Entry.MinDistanceToEndForFastMenu, Constants.FastMenu.Default.MinDistanceToEndForFastMenu ); }
 		}
 
 		public static int MinFastItemsCount
 		{
-			get { return m_fastMenu.GetValue( "MinFastItemsCount", 1 ); }
+			get { return m_fastMenu.GetValue( Constants.FastMenu.Entry.MinFastItemsCount, Constants.FastMenu.Default.MinFastItemsCount ); }
 		}
 
 		public static int FastItemCharactersCount
 		{
-			get { return m_fastMenu.GetValue( "FastItemCharactersCount", 1 ); }
+			get { return m_fastMenu.GetValue( Constants.FastMenu.Entry.FastItemCharactersCount, Constants.FastMenu.Default.FastItemCharactersCount ); }
 		}
 
 		public static int FastTransitionOffset
 		{
-			get { return m_fastMenu.GetValue( "FastTransitionOffset", 5 ); }
+			get { return m_fastMenu.GetValue( Constants.FastMenu.Entry.FastTransitionOffset, Constants.FastMenu.Default.FastTransitionOffset ); }
 		}
 
 		public static int MinFastWheelSpeed
 		{
-			get { return m_fastMenu.GetValue( "MinFastWheelSpeed", 10 ); }
+			get { return m_fastMenu.GetValue( Constants.FastMenu.Entry.MinFastWheelSpeed, Constants.FastMenu.Default.MinFastWheelSpeed ); }
 		}
 
 		public static int MinFastScrollCount
 		{
-			get { return m_fastMenu.GetValue( "MinFastScrollCount", 3 ); }
+			get { return m_fastMenu.GetValue( Constants.FastMenu.Entry.MinFastScrollCount, Constants.FastMenu.Default.MinFastScrollCount ); }
 		}
 
 		public static int NoScrollTimeout
 		{
-			get { return m_fastMenu.GetValue( "NoScrollTimeout", 1000 ); }
+			get { return m_fastMenu.GetValue( Constants.FastMenu.Entry.NoScrollTimeout, Constants.FastMenu.Default.NoScrollTimeout ); }
 		}
 
 		/// <summary>
@@ -156,7 +156,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		/// </summary>
 		public static bool UseShortcuts
 		{
-			get { return m_fastMenu.GetValue( "UseShortcuts", true ); }
+			get { return m_fastMenu.GetValue( Constants.FastMenu.Entry.UseShortcuts, Constants.FastMenu.Default.UseShortcuts ); }
 		}
 
 		/// <summary>
@@ -165,27 +165,27 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		/// </summary>
 		public static int PrefetchDisplayCount
 		{
-			get { return m_prefetch.GetValue( "PrefetchDisplayCount", 12 ); }
+			get { return m_prefetch.GetValue( Constants.Prefetch.Entry.PrefetchDisplayCount, Constants.Prefetch.Default.PrefetchDisplayCount ); }
 		}
 
 		public static int PrefetchThresholdDisplayCount
 		{
-			get { return m_prefetch.GetValue( "PrefetchThresholdDisplayCount", 2 ); }
+			get { return m_prefetch.GetValue( Constants.Prefetch.Entry.PrefetchThresholdDisplayCount, Constants.Prefetch.Default.PrefetchThresholdDisplayCount ); }
 		}
 
 		public static int MaxItemCountPerPrefetch
 		{
-			get { return m_prefetch.GetValue( "MaxItemCountPerPrefetch", 20 ); }
+			get { return m_prefetch.GetValue( Constants.Prefetch.Entry.MaxItemCountPerPrefetch, Constants.Prefetch.Default.MaxItemCountPerPrefetch ); }
 		}
 
 		public static int CriticalMargin
 		{
-			get { return m_prefetch.GetValue( "CriticalMargin", 25 ); }
+			get { return m_prefetch.GetValue( Constants.Prefetch.Entry.CriticalMargin, Constants.Prefetch.Default.CriticalMargin ); }
 		}
 
 		public static int NormalMargin
 		{
-			get { return m_prefetch.GetValue( "NormalMargin", 50 ); }
+			get { return m_prefetch.GetValue( Constants.Prefetch.Entry.NormalMargin, Constants.Prefetch.Default.NormalMargin ); }
 		}
 
 		#region Volume feedback

@@ -54,7 +54,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Tests
 			using (Remote remote = new Remote())
 			{
 				// Page 0x3F was never validated, so the remote cannot request it back.
-				Assert.Throws<PhysicalMemoryException>(() => remote.Device.Receive(100, new byte[] { 0x11, 0x3F }));
+				Assert.Throws<PhysicalMemoryException>(() => remote.Device.Receive((int)Calbelia.StreamPoint.IO.IAtlantaMediaRemoteEvents.SagaPacketReceived, new byte[] { (byte)Calbelia.StreamPoint.IO.Atlanta.SagaToken.PHM_PAGE_REQUEST, 0x3F }));
 			}
 		}
 

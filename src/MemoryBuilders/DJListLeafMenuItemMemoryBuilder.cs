@@ -20,7 +20,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
         protected override IMenuBase CreateItem(MenuComponents components, int menuDepth)
         {
             ILeafMenuItem itemDescriptor = new LeafMenuItem(components);
-            itemDescriptor.MemoryObject.Reserve(m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + 10);
+            itemDescriptor.MemoryObject.Reserve(m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + Constants.MenuPriorityOffset.DJList);
             return itemDescriptor;
         }
     }

@@ -26,7 +26,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
             ISubmenuMenuItem submenuMenuItem = new SubmenuMenuItem(components);
             // The reservation priority is menuDepth + 10; for example, depth 3 gives 13, compared
             // with depth + 30 for prompt root menus.
-            submenuMenuItem.MemoryObject.Reserve(m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + 10);
+            submenuMenuItem.MemoryObject.Reserve(m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + Constants.MenuPriorityOffset.DJList);
             return submenuMenuItem;
         }
     }

@@ -27,7 +27,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
             ILeafMenuItem leafMenuItem = new LeafMenuItem( components );
             // The priority is the menu depth plus 30; for example, an item at depth 2 is reserved
             // with priority 32.
-            leafMenuItem.MemoryObject.Reserve( m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + 30 );
+            leafMenuItem.MemoryObject.Reserve( m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + Constants.MenuPriorityOffset.Prompt );
 
             return leafMenuItem;
         }

@@ -27,7 +27,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
         {
             IRootMenu rootMenu = new RootMenu(components);
             // The reservation priority is menuDepth + 30; for example, depth 2 gives 32.
-            rootMenu.MemoryObject.Reserve(m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + 30);
+            rootMenu.MemoryObject.Reserve(m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + Constants.MenuPriorityOffset.Prompt);
             return rootMenu;
         }
     }

@@ -45,7 +45,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
         protected override IMenuBase CreateItem(MenuComponents components, int menuDepth)
         {
             ILeafMenuItem itemDescriptor = new LeafMenuItem(components);
-            itemDescriptor.MemoryObject.Reserve(m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + 20);
+            itemDescriptor.MemoryObject.Reserve(m_mediaRemoteDevice.VirtualMemoryManager, menuDepth + Constants.MenuPriorityOffset.Rooms);
             return itemDescriptor;
         }
     }

@@ -14,7 +14,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 	// 0: hardware event
 	// 1-3: next binding
 	// 4-*: chain of actions
-	[MonitorNode( "Binding", 3 )]
+	[MonitorNode( "Binding", Constants.MonitorImageIndexes.Binding )]
 	internal sealed class BindingMemoryObject : MemoryBlock, IBindingMemoryObject
 	{
 		private IBinding m_binding;
@@ -74,7 +74,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 			get { return m_binding; }
 		}
 
-		[MonitorProperty("Misc.", "Next Binding", false), MonitorNode("Next Binding", 3 ), ReadOnly(true)]
+		[MonitorProperty("Misc.", "Next Binding", false), MonitorNode("Next Binding", Constants.MonitorImageIndexes.Binding ), ReadOnly(true)]
 		public IBindingMemoryObject NextMemoryObject
 		{
 			get { return m_next; }

@@ -12,7 +12,7 @@ using Calbelia.StreamPoint.Vmm;
 
 namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 {
-    [MonitorNode("Character Map", 2)]
+    [MonitorNode("Character Map", Constants.MonitorImageIndexes.CharacterMap)]
     [MonitorAction("Export to font_big.h...", "ExportBigCharacterMap")]
     [MonitorAction("Export to font_small.h...", "ExportSmallCharacterMap")]
 	internal sealed class CharacterMapResourceMemoryObject : DataResourceMemoryObject, ICharacterMapResourceMemoryObject

@@ -11,7 +11,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 	/// <summary>
 	/// Represents the root menu memory object
 	/// </summary>
-	[MonitorNode("Root Menu", 1)]
+	[MonitorNode("Root Menu", Constants.MonitorImageIndexes.MenuItem)]
 	internal sealed class RootMenuMemoryObject : SubmenuMenuItemMemoryObject
 	{
 		#region Public constructors
