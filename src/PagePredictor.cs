@@ -140,13 +140,13 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			Set memoryPages = new Set();
 
 			int startIndex = menuItem.Index;
-			// Despite the names, maxIndex is the lowest index of the window and minIndex the
-			// highest, both clamped to the collection. Example: Index 2 with 4 above and 4 below
+			// firstIndex is the lowest index of the window and lastIndex the highest, both
+			// clamped to the collection. Example: Index 2 with 4 above and 4 below
 			// in 5 items gives 0 to 4, so all five items are included.
-			int maxIndex = Math.Max(startIndex - aboveMenuItemCount, 0);
-			int minIndex = Math.Min(startIndex + belowMenuItemCount, menuItem.Collection.Count-1);
+			int firstIndex = Math.Max(startIndex - aboveMenuItemCount, 0);
+			int lastIndex = Math.Min(startIndex + belowMenuItemCount, menuItem.Collection.Count-1);
 
-			for (int index = maxIndex; index <= minIndex; ++index)
+			for (int index = firstIndex; index <= lastIndex; ++index)
 				memoryPages.Add(menuItem.Collection[index].MemoryObject.Pages);
 			
 			Log.MethodExit(memoryPages.Count);
@@ -168,8 +168,8 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 			// inside the loop skip indices past the shorter side.
 			int maxCount = Math.Max(aboveMenuItemCount, belowMenuItemCount);
 			int startIndex = menuItem.Index;
-			int maxIndex = Math.Max(startIndex - aboveMenuItemCount, 0);
-			int minIndex = Math.Min(startIndex + belowMenuItemCount, menuItem.Collection.Count-1);
+			int firstIndex = Math.Max(startIndex - aboveMenuItemCount, 0);
+			int lastIndex = Math.Min(startIndex + belowMenuItemCount, menuItem.Collection.Count-1);
 
 			if (sortOrder == MenuItemSortOrder.NearestItemFirst ||
 				sortOrder == MenuItemSortOrder.NearestItemLast)
@@ -182,9 +182,9 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 					// current value are the most recently used.
 					Set itemSet = new Set();
 					
-					if (startIndex+index <= minIndex)
+					if (startIndex+index <= lastIndex)
 						itemSet.Add(menuItem.Collection[startIndex+index].MemoryObject.Pages);
-					if (startIndex-index >= maxIndex)
+					if (startIndex-index >= firstIndex)
 						itemSet.Add(menuItem.Collection[startIndex-index].MemoryObject.Pages);
 					
 					foreach (IMemoryPage memoryPage in itemSet)
@@ -215,7 +215,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				// Move through all of the items after the current one, descending, inserting the
 				// memory pages into the descending part of the arraylist.
 				int insertDescendingIndex = memoryPages.Count;
-				for (int index = startIndex + 1; index <= minIndex; ++index)
+				for (int index = startIndex + 1; index <= lastIndex; ++index)
 				{
 					Set itemSet = new Set();
 					itemSet.Add(menuItem.Collection[index].MemoryObject.Pages);
@@ -228,7 +228,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 
 				// Move through all of the items before the current one, descending (which is ascending
 				// from the current one), adding to the 
-				for (int index = startIndex - 1; index >= maxIndex; --index)
+				for (int index = startIndex - 1; index >= firstIndex; --index)
 				{
 					Set itemSet = new Set();
 					itemSet.Add(menuItem.Collection[index].MemoryObject.Pages);

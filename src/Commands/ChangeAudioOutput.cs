@@ -47,7 +47,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 			Log.MethodEntry();
 
 			int currentTrackPosition;
-			StreamingStatus currentColumn;
+			StreamingStatus currentStatus;
 
 			lock (m_mediaPlayer.SyncRoot)
 			{
@@ -77,12 +77,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 					MediaPlayerCommand.m_playingARadio = false;
 
 					currentTrackPosition = -1;
-					currentColumn = StreamingStatus.Ready;
+					currentStatus = StreamingStatus.Ready;
 
 					// Position and status are captured before Stop and Play so they can be
 					// restored afterwards.
 					currentTrackPosition = m_mediaPlayer.CurrentPlayerPosition;
-					currentColumn = m_mediaPlayer.Status;
+					currentStatus = m_mediaPlayer.Status;
 
 					m_mediaPlayer.Stop();
 					m_mediaPlayer.Play();
@@ -93,7 +93,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Commands
 					// resumes at 7, and position 3 resumes at 0.
 					m_mediaPlayer.CurrentPlayerPosition = Math.Max(0, currentTrackPosition - 5);
 
-					if (currentColumn == StreamingStatus.Paused)
+					if (currentStatus == StreamingStatus.Paused)
 					{
 						m_mediaPlayer.Pause();
 
