@@ -507,24 +507,20 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 				// it.
 				base.Reserve(virtualMemory, priority);
 
-				Pointer pointer = Pointer;
 				// Contract check that the table landed at virtual base address 0, offset 0 of its
 				// page. Any other placement is rejected here instead of being written.
-				Require.IsTrue(pointer.Page.VirtualBaseAddress == 0 && 0 == Pointer.Offset, "Main index table should be at index 0 in page 0.");
+				Require.IsTrue(Pointer.Page.VirtualBaseAddress == 0 && 0 == Pointer.Offset, "Main index table should be at index 0 in page 0.");
 			}
 
 			public override void Write()
 			{
 				// Slot at offset 0: the root menu's pointer, written with no null test. A root
 				// menu with a collection memory object must therefore exist before Write.
-				Pointer pointer = Pointer;
-				pointer.Page.Write(this, 0, RootMenuMemoryObject.Pointer);
+				Pointer.Page.Write(this, 0, RootMenuMemoryObject.Pointer);
 
-				Pointer characterMapPointer = Pointer;
 				// Slot at offset 3: the character map pointer, or Pointer.Null when the table has
-				// none. The local variables and the Pointer property refer to this block's same
-				// pointer; the property is simply read again.
-				characterMapPointer.Page.Write(this, 3, (CharacterMapMemoryObject == null) ? Pointer.Null : CharacterMapMemoryObject.Pointer);
+				// none.
+				Pointer.Page.Write(this, 3, (CharacterMapMemoryObject == null) ? Pointer.Null : CharacterMapMemoryObject.Pointer);
 
 				// Slot at offset 6: the first permanent binding, or Pointer.Null when the list is
 				// null or empty. Only the first binding is referenced from this table.
@@ -662,7 +658,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 				// Fetches the byte array stored for this id in the 'Stencils' dictionary and uses
 				// its first byte as the index, so indexes run from 0 to 255 and any further bytes
 				// are ignored. For example, an entry of {3, 9} gives index 3.
-				int index = Convert.ToInt32(((m_mediaRemoteObjects.Dictionaries["Stencils"] as INameByteArrayCollection)[id] as Byte[])[0]);
+				int index = Convert.ToInt32((m_mediaRemoteObjects.Dictionaries["Stencils"] as INameByteArrayCollection)[id][0]);
 
 				// Reads the RowCount child element as an integer, with 0 passed as the default
 				// value.

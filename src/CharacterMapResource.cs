@@ -84,14 +84,14 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                 // code 127 at index 100.
                 Bitmap[] bitmaps = new Bitmap[ControlIds.Length + IconBitmaps.Length + AsciiCharCount];
 
-                for (int A = 0; A < ControlIds.Length; A++)
+                for (int controlIndex = 0; controlIndex < ControlIds.Length; controlIndex++)
                 {
-                    bitmaps[A] = null;
+                    bitmaps[controlIndex] = null;
                 }
 
-                for (int B = 0; B < IconBitmaps.Length; B++)
+                for (int iconIndex = 0; iconIndex < IconBitmaps.Length; iconIndex++)
                 {
-                    bitmaps[B + ControlIds.Length] = IconBitmaps[B];
+                    bitmaps[iconIndex + ControlIds.Length] = IconBitmaps[iconIndex];
                 }
 
                 for (int charIndex = 0; charIndex < AsciiCharCount; charIndex++)
@@ -167,8 +167,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
             }
             else
             {
-                Size charSize = GetCharSizeInPixels(character);
-                fontWidthInPixels = charSize.Width;
+                fontWidthInPixels = GetCharSizeInPixels(character).Width;
             }
 
             // The cell is the rounded-up character width by FontHeightInPixels. It is filled white
@@ -245,7 +244,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
             int leftPixel = (leftMargin < 0) ? 0 : Math.Max(leftEdge - leftMargin, 0);
             int rightPixel = (rightMargin < 0) ? charBitmap.Width - 1 : Math.Min(rightEdge + rightMargin, charBitmap.Width - 1);
             int width = rightPixel - leftPixel + 1;
-            Bitmap trimmedBitmap = (charBitmap.Clone(new Rectangle(new Point(leftPixel, 0), new Size(width, charBitmap.Height)), System.Drawing.Imaging.PixelFormat.Undefined) as Bitmap);
+            Bitmap trimmedBitmap = charBitmap.Clone(new Rectangle(new Point(leftPixel, 0), new Size(width, charBitmap.Height)), System.Drawing.Imaging.PixelFormat.Undefined);
             charBitmap.Dispose();
             return trimmedBitmap;
         }

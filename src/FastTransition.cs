@@ -123,8 +123,8 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 				if( page.MemoryState == MemoryState.Committed )
 				{
 					// Changes memory on Atlanta
-					device.BeginWriteData( page.PhysicalBaseAddress, previousMemoryObject.PreviousItemPointerVirtualAddress & 255, (byte[]) previousMemoryObject.PreviousItemMemoryObject.Pointer );
-					device.BeginWriteData( page.PhysicalBaseAddress, previousMemoryObject.NextItemPointerVirtualAddress & 255, (byte[]) previousMemoryObject.NextItemMemoryObject.Pointer );
+					device.BeginWriteData( page.PhysicalBaseAddress, previousMemoryObject.PreviousItemPointerVirtualAddress & 255, previousMemoryObject.PreviousItemMemoryObject.Pointer );
+					device.BeginWriteData( page.PhysicalBaseAddress, previousMemoryObject.NextItemPointerVirtualAddress & 255, previousMemoryObject.NextItemMemoryObject.Pointer );
 				}
 
 				// Changes memory in virtual memory
@@ -137,12 +137,12 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 						// The fast item may have no neighbour on a side, so each of its pointers
 						// is rewritten only if that neighbour exists; the slow item's two pointers
 						// are written without such checks.
-						device.BeginWriteData( page.PhysicalBaseAddress, nextMemoryObject.PreviousItemPointerVirtualAddress & 255, (byte[]) nextMemoryObject.PreviousItemMemoryObject.Pointer );
+						device.BeginWriteData( page.PhysicalBaseAddress, nextMemoryObject.PreviousItemPointerVirtualAddress & 255, nextMemoryObject.PreviousItemMemoryObject.Pointer );
 					}
 
 					if( nextMemoryObject.NextItemMemoryObject != null )
 					{
-						device.BeginWriteData( page.PhysicalBaseAddress, nextMemoryObject.NextItemPointerVirtualAddress & 255, (byte[]) nextMemoryObject.NextItemMemoryObject.Pointer );
+						device.BeginWriteData( page.PhysicalBaseAddress, nextMemoryObject.NextItemPointerVirtualAddress & 255, nextMemoryObject.NextItemMemoryObject.Pointer );
 					}
 				}
 			}
@@ -179,7 +179,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 					if( page.MemoryState == MemoryState.Committed )
 					{
 						// Changes memory on Atlanta
-						device.BeginWriteData( page.PhysicalBaseAddress, previousMemoryObject.NextItemPointerVirtualAddress & 255, (byte[]) nextMemoryObject.Pointer );
+						device.BeginWriteData( page.PhysicalBaseAddress, previousMemoryObject.NextItemPointerVirtualAddress & 255, nextMemoryObject.Pointer );
 					}
 
 					// Changes memory in virtual memory
@@ -187,7 +187,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 					if( page.MemoryState == MemoryState.Committed )
 					{
 						// Changes memory on Atlanta
-						device.BeginWriteData( page.PhysicalBaseAddress, nextMemoryObject.PreviousItemPointerVirtualAddress & 255, (byte[]) previousMemoryObject.Pointer );
+						device.BeginWriteData( page.PhysicalBaseAddress, nextMemoryObject.PreviousItemPointerVirtualAddress & 255, previousMemoryObject.Pointer );
 					}
 				}
 				else
@@ -202,7 +202,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 					if( page.MemoryState == MemoryState.Committed )
 					{
 						// Changes memory on Atlanta
-						device.BeginWriteData( page.PhysicalBaseAddress, previousMemoryObject.PreviousItemPointerVirtualAddress & 255, (byte[]) nextMemoryObject.Pointer );
+						device.BeginWriteData( page.PhysicalBaseAddress, previousMemoryObject.PreviousItemPointerVirtualAddress & 255, nextMemoryObject.Pointer );
 					}
 
 					// Changes memory in virtual memory
@@ -210,7 +210,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 					if( page.MemoryState == MemoryState.Committed )
 					{
 						// Changes memory on Atlanta
-						device.BeginWriteData( page.PhysicalBaseAddress, nextMemoryObject.NextItemPointerVirtualAddress & 255, (byte[]) previousMemoryObject.Pointer );
+						device.BeginWriteData( page.PhysicalBaseAddress, nextMemoryObject.NextItemPointerVirtualAddress & 255, previousMemoryObject.Pointer );
 					}
 				}
 			}

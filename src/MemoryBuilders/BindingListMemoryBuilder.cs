@@ -30,7 +30,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 		#region Methods
 		public override object Build( XmlNode specificationNode )
 		{
-			string uid = new XmlNodeHandle( (XmlAttribute) specificationNode.Attributes[ "ref" ] ).GetString();
+			string uid = new XmlNodeHandle( specificationNode.Attributes[ "ref" ] ).GetString();
 			IBindingList sharedBindingList = m_mediaRemoteObjects.SharedBindingLists[ uid ];
 
 			IBindingList bindingList;
@@ -69,14 +69,14 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 
 			foreach( XmlNode bindingNode in bindingListNode.SelectNodes( "Binding" ) )
 			{
-				string hardwareEventUID = new XmlNodeHandle( (XmlAttribute) bindingNode.Attributes[ "hardwareEvent" ] ).GetString();
+				string hardwareEventUID = new XmlNodeHandle( bindingNode.Attributes[ "hardwareEvent" ] ).GetString();
 				// Only the first byte of the hardware event's dictionary entry is used.
 				byte hardwareEvent = hardwareEventDictionary[ hardwareEventUID ][ 0 ];
 
 				System.Collections.ArrayList actions = new System.Collections.ArrayList();
 				foreach( XmlNode actionNode in bindingNode.SelectNodes( "Action" ) )
 				{
-					string actionUID = new XmlNodeHandle( (XmlAttribute) actionNode.Attributes[ "ref" ] ).GetString();
+					string actionUID = new XmlNodeHandle( actionNode.Attributes[ "ref" ] ).GetString();
 					byte actionType = 0;
 					bool hasSubType = false;
 					byte[] content = actionDictionary[ actionUID ];
@@ -108,11 +108,11 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 					Action action;
 					if( hasSubType )
 					{
-						byte[] param2 = new byte[ parameters.Length + 1 ];
-						param2[ 0 ] = actionType;
+						byte[] parameterBytes = new byte[ parameters.Length + 1 ];
+						parameterBytes[ 0 ] = actionType;
 						for( int i = 0; i < parameters.Length; i++ )
 						{
-							param2[ i + 1 ] = Convert.ToByte( parameters[ i ], 16 );
+							parameterBytes[ i + 1 ] = Convert.ToByte( parameters[ i ], 16 );
 						}
 
 						// The sequence attribute is read only for sub-typed actions; a missing or
@@ -120,17 +120,17 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 						XmlNode sequenceNode = actionNode.Attributes[ "sequence" ];
 						string sequence = sequenceNode != null ? sequenceNode.InnerText : String.Empty;
 
-						action = sequence.Length == 0 ? new Action( actionUID, actionId, param2 ) : new Action( actionUID, actionId, param2, sequence );
+						action = sequence.Length == 0 ? new Action( actionUID, actionId, parameterBytes ) : new Action( actionUID, actionId, parameterBytes, sequence );
 					}
 					else
 					{
-						byte[] param2 = new byte[ parameters.Length ];
+						byte[] parameterBytes = new byte[ parameters.Length ];
 						for( int i = 0; i < parameters.Length; i++ )
 						{
-							param2[ i ] = Convert.ToByte( parameters[ i ], 16 );
+							parameterBytes[ i ] = Convert.ToByte( parameters[ i ], 16 );
 						}
 
-						action = new Action( actionUID, actionId, param2 );
+						action = new Action( actionUID, actionId, parameterBytes );
 					}
 					actions.Add( action );
 				}

@@ -52,7 +52,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 			DictionaryMemoryBuilder dictionaryBuilder =  MemoryBuilders[typeof(DictionaryMemoryBuilder)] as DictionaryMemoryBuilder;
 			foreach (XmlNode node in specificationNode.SelectNodes("Dictionary"))
 			{
-				string key =  new XmlNodeHandle((XmlNode)node.Attributes["id"]).GetString();
+				string key =  new XmlNodeHandle(node.Attributes["id"]).GetString();
 				// Hashtable.Add throws ArgumentException on a duplicate key. Two Dictionary nodes
 				// with the same id therefore stop the build.
 				dictionaries.Add(key, dictionaryBuilder.Build(node));

@@ -75,7 +75,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryBuilders
 			
 				// The id attribute, read through XmlNodeHandle, becomes the key of the entry.
 				// Entries are added in document order.
-				byteArrayCollection.Add(new XmlNodeHandle((XmlNode)entryNode.Attributes["id"]).GetString(), byteArray);
+				byteArrayCollection.Add(new XmlNodeHandle(entryNode.Attributes["id"]).GetString(), byteArray);
 			}
 
 			return byteArrayCollection;

@@ -13,7 +13,7 @@ using Calbelia.Collections.Generic;
 
 namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 {
-	[MonitorNode( "Attribute", 4 )]
+	[MonitorNode( "Attribute", Constants.MonitorImageIndexes.Attribute )]
 	internal sealed class AttributeMemoryObject : MemoryBlock, IAttributeMemoryObject
 	{
 		private IAttribute m_attribute;
@@ -89,8 +89,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 
 		override public void Write()
 		{
-            Pointer pointer = Pointer;            
-            pointer.Page.Write( this, 0, Attribute.Key );
+            Pointer.Page.Write( this, 0, Attribute.Key );
             // The last attribute in a chain writes the null pointer in place of a next pointer.
             Pointer.Page.Write( this, 1, (byte[])(NextMemoryObject != null ? NextMemoryObject.Pointer : Pointer.Null ) );
 		}

@@ -30,7 +30,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 	///		A leaf menu item memory object can have one or more attributes and
 	/// one or more bindings.
 	/// </remarks>
-	[MonitorNode("Leaf Menu Item", 1)]
+	[MonitorNode("Leaf Menu Item", Constants.MonitorImageIndexes.MenuItem)]
 	[MonitorAction("Simulate User Action...", "SimulateUserAction")]
 	internal class LeafMenuItemMemoryObject : MenuMemoryObject, ILeafMenuItemMemoryObject
 	{
@@ -259,8 +259,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 			// (parent), 4 (previous), 7 (next), 10 and 13 (always null), 16 (first binding) and 19
 			// (first attribute). The stencil id is at 22, the index at 23-24, the character map at
 			// 25, the title length at 26 and the title from 27.
-			Pointer pointer = this.Pointer;
-			IMemoryPage page = pointer.Page;
+			IMemoryPage page = this.Pointer.Page;
 
 			// Write the menu type (leaf menu item) at offset 0.
 			page.Write(this, 0, Atlanta.Key.NonContinuationType.LeafMenuItem);

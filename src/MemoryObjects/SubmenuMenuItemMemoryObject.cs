@@ -28,7 +28,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 	///		A submenu menu item memory object have one or more attributes, 
 	/// one or more bindings and one or more child memory objects.
 	/// </remarks>
-	[MonitorNode("Submenu Menu Item", 1)]
+	[MonitorNode("Submenu Menu Item", Constants.MonitorImageIndexes.MenuItem)]
 	[MonitorAction("Build Forward", "BuildForward")]
 	[MonitorAction("Delete all child menu items", "DeleteAllChildMenuItems")]
 	[MonitorAction("Read Selected Row Offset in Physical Memory",
@@ -152,8 +152,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.MemoryObjects
 			// follow at 8 (previous), 11 (next), 14 and 17 (null), 20 (first binding) and 23
 			// (first attribute). The stencil id is at 26, the index at 27-28, the child count at
 			// 29-30, the character map at 31, the title length at 32 and the title from 33.
-			Pointer pointer = this.Pointer;
-			IMemoryPage page = pointer.Page;
+			IMemoryPage page = this.Pointer.Page;
 
 			// Write the menu type (submenu menu item) at offset 0.
 			page.Write(this, 0, Atlanta.Key.NonContinuationType.MenuItem);
