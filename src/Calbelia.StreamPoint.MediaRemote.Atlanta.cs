@@ -1973,7 +1973,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
 		internal delegate void PromptBoxAnsweredEventHandler(object sender, PromptBoxAnsweredEventArgs e);
 
         /// <summary>
-        /// Declaration order gives Up 0, None 1 and Down 2, so None is the default value of an
+        /// Declaration order gives Up 0, None 1 and Down 2, so Up is the default value of an
         /// unset field.
         /// </summary>
         internal enum ScrollingDirection

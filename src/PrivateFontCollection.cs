@@ -117,7 +117,7 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta
                 Marshal.Copy(fontdata, 0, ptrData, dataLength);
                 // Pass the font to the font collection.
                 m_privateFontCollection.AddMemoryFont(ptrData, dataLength);
-                // Free the unsafe memory.
+                // Keep the unsafe memory, which Dispose frees.
                 m_fontData.Add(ptrData);
             }
         }

@@ -458,15 +458,15 @@ namespace Calbelia.StreamPoint.MediaRemote.Atlanta.Menu
 			// an empty Id is skipped, but its children are still visited. For example, removing an
 			// "Artists" item with an "ArtistView" child drops both entries if they are present.
 			IMenuBuildInfoCollection collection = mediaRemoteObjects.MenuBuildInfoCollection;
-			string Id = menuItem.Id;
+			string id = menuItem.Id;
 
-			if (Id.Length > 0)
+			if (id.Length > 0)
 			{
-				if (collection.Contains(Id))
+				if (collection.Contains(id))
 				{
 					// Contains is checked first, so an Id that is not in the collection is never
 					// passed to Remove.
-					collection.Remove(Id);
+					collection.Remove(id);
 				}
 			}
 
